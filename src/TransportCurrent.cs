@@ -1,0 +1,252 @@
+namespace New_World_Creation
+{
+    //a set of coordinates pointing to a position in the game world. Also contains information on what direction the current will flow to and the type of current
+    public class TransportCurrent
+    {
+        /// <summary>
+        /// i and j pick the screen, k the row (0-9) and l the column (0-19) within it; wireRef is
+        /// the wire type this current follows and altWire the one it turns wires into.
+        /// </summary>
+        public int i, j, k, l, wireRef, altWire, currentWireRef;
+
+        public bool active;
+
+        int playerindex;
+        
+        public TransportCurrent(int PlayerIndex)
+        {
+            playerindex = PlayerIndex;
+        }
+
+        //takes a given set of coordinates and sets it as the point at which to start the current
+        public void reallocateCurrent(int i, int j, int k, int l, int wireRef)
+        {
+            active = true;
+            this.i = i;
+            this.j = j;
+            this.k = k;
+            this.l = l;
+            this.wireRef = wireRef;
+            // Each pass swaps the wire it crosses from one reference to the other, so a current
+            // never walks back over the tile it just powered.
+            altWire = (wireRef == 769) ? 770 : 769;
+        }
+
+        //updates the position coordinates. works out a new position if a current is active
+        public void update()
+        {
+            currentWireRef = Game1.gameWorld.getBlockReference(i, j, k, l, 3);
+
+            // The current stays alive on a tile of its own wire type or a directional wire
+            // (771-774); anything else stops it, though this update still moves or triggers once.
+            if (currentWireRef != wireRef && (currentWireRef < 771 | currentWireRef > 774)) { active = false;
+            }
+
+            int bottomStructure = Game1.gameWorld.getBlockReference(i, j, k, l, 1);
+
+            // A transporter sits under the wire; the player's own item position is skipped so a
+            // current started there can leave instead of firing straight away.
+            if (bottomStructure == 314)
+            {
+                if (i != Game1.players[playerindex].itemI || j != Game1.players[playerindex].itemJ || k != Game1.players[playerindex].itemK || l != Game1.players[playerindex].itemL)
+                {
+                    Game1.gameWorld.changeBlockRef(i, j, k, l, 3, altWire);
+                    // The transporter is reached, but active stays true, so the caller decides
+                    // when this current ends.
+                    Game1.players[playerindex].transporterFound(i, j, k, l);
+                }
+                else
+                {
+                    moveCurrent();
+                }
+            }
+            else
+            {
+                moveCurrent();
+            }
+        }
+
+        //moves the current in the direction specified by the wire block being fed power
+        void moveCurrent()
+        {
+            // Plain wire spreads to every matching neighbour; directional wires (else branch) step
+            // only one way.
+            if (currentWireRef == wireRef)
+            {
+                Game1.gameWorld.changeBlockRef(i, j, k, l, 3, altWire);
+
+                // Counts matching neighbours: the first one is taken by this current and each
+                // later one gets a new current from the player, so a T junction (up, down, left)
+                // moves up and spawns two.
+                int numberOfDouble = 0;
+
+                int cNew = k;
+                int rNew = l;
+
+                int top = Game1.gameWorld.getBlockReference(i, j, k - 1, l, 3);
+
+                if (top == wireRef || (top >= 771 && top <= 774))
+                {
+                    cNew = k - 1;
+                    numberOfDouble++;
+                }
+
+                int bottom = Game1.gameWorld.getBlockReference(i, j, k + 1, l, 3);
+
+                if (bottom == wireRef || (bottom >= 771 && bottom <= 774))
+                {
+                    if (numberOfDouble == 0)
+                    {
+                        cNew = k + 1;
+                    }
+                    else
+                    {
+                        Game1.players[playerindex].newCurrent(i, j, k + 1, l, wireRef);
+                    }
+
+                    numberOfDouble++;
+                }
+
+                int left = Game1.gameWorld.getBlockReference(i, j, k, l - 1, 3);
+
+                if (left == wireRef || (left >= 771 && left <= 774))
+                {
+                    if (numberOfDouble == 0)
+                    {
+                        rNew = l - 1;
+                    }
+                    else
+                    {
+                        Game1.players[playerindex].newCurrent(i, j, k, l - 1, wireRef);
+                    }
+
+                    numberOfDouble++;
+                }
+
+                int right = Game1.gameWorld.getBlockReference(i, j, k, l + 1, 3); ;
+
+                if (right == wireRef || (right >= 771 && right <= 774))
+                {
+                    if (numberOfDouble == 0)
+                    {
+                        rNew = l + 1;
+                    }
+                    else
+                    {
+                        Game1.players[playerindex].newCurrent(i, j, k, l + 1, wireRef);
+                    }
+
+                    numberOfDouble++;
+                }
+
+                k = cNew;
+                l = rNew;
+
+                // Stepping off a screen edge moves into the next screen: rows wrap by 10, columns
+                // by 20. At the world's outer edge k or l is left out of range.
+                if (k < 0 && i > 0)
+                {
+                    k += 10;
+                    i--;
+                }
+
+                if (k >= 10 && i < Game1.screensHigh - 1)
+                {
+                    k -= 10;
+                    i++;
+                }
+
+                if (l < 0 && j > 0)
+                {
+                    l += 20;
+                    j--;
+                }
+
+                if (l >= 20 && j < Game1.screensWide - 1)
+                {
+                    l -= 20;
+                    j++;
+                }
+
+                // No matching neighbour means a dead end, so the current stops.
+                if (numberOfDouble == 0) active = false;
+
+            }
+            else
+            {
+                switch (currentWireRef)
+                {
+                    // 771-774 push up, down, left and right; the move only happens if the next
+                    // tile is this current's wire type.
+                    case 771:
+                        if (Game1.gameWorld.getBlockReference(i, j, k - 1, l, 3) == wireRef)
+                        {
+                            k--;
+
+                            if (k < 0 && i > 0)
+                            {
+                                k += 10;
+                                i--;
+                            }
+                        }
+                        else
+                        {
+                            active = false;
+                        }
+                        break;
+
+                    case 772:
+                        if (Game1.gameWorld.getBlockReference(i, j, k + 1, l, 3) == wireRef)
+                        {
+                            k++;
+
+                            if (k >= 10 && i < Game1.screensHigh - 1)
+                            {
+                                k -= 10;
+                                i++;
+                            }
+                        }
+                        else
+                        {
+                            active = false;
+                        }
+                        break;
+
+                    case 773:
+                        if (Game1.gameWorld.getBlockReference(i, j, k, l - 1, 3) == wireRef)
+                        {
+                            l--;
+
+                            if (l < 0 && j > 0)
+                            {
+                                l += 20;
+                                j--;
+                            }
+                        }
+                        else
+                        {
+                            active = false;
+                        }
+                        break;
+
+                    case 774:
+                        if (Game1.gameWorld.getBlockReference(i, j, k, l + 1, 3) == wireRef)
+                        {
+                            l++;
+
+                            if (l >= 20 && j < Game1.screensWide - 1)
+                            {
+                                l -= 20;
+                                j++;
+                            }
+                        }
+                        else
+                        {
+                            active = false;
+                        }
+                        break;
+                }
+            }
+        }
+    }
+}
