@@ -41,6 +41,7 @@ namespace New_World_Creation
         /// wide, and 10 blocks × 40 = 400 high.
         /// </summary>
         public const int blocksWide = 20, blocksHigh = 10, blockLayers = 4, blockWidthHeight = 40, screenWidth = 800, screenHeight = 400, maxDistanceFromPlayer = 1500;
+        public const int blockX = blockWidthHeight, blockY = blockWidthHeight;
         public const float itemScale = 3.0f;
 
         public static GameState gameState = GameState.logoScreen;
@@ -227,6 +228,8 @@ namespace New_World_Creation
         /// <param name="gameTime">Provides a snapshot of timing values.</param>
         protected override void Update(GameTime gameTime)
         {
+            gameMusic.playTrack();
+
             // The message box and the marketplace run through the Guide asynchronously. This gate
             // polls them every frame until the player has answered.
             if (waitingResult)

@@ -14,6 +14,9 @@ namespace New_World_Creation
     /// </summary>
     public class Player
     {
+        public static class State { public const int paused = 3; }
+        public static class SkeletonState { public const int inMenu = 3; }
+
         #region Player variables
         //Player animation variables
         //========================================================================

@@ -1,0 +1,13 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace New_World_Creation
+{
+    public class BackgroundBlock
+    {
+        public static void loadTextures(ContentManager Content) { }
+        public bool damage(int strength) { throw new NotImplementedException(); }
+    }
+}
