@@ -1847,7 +1847,7 @@ namespace New_World_Creation
 
                                         if (activeItem > 10) //placeholder for transparent set blocks
                                         {
-                                            Game1.screenRects.updateAmbientLightingSingleBlock(this, activeBlockRef[0]);
+                                            Game1.screenRects.updateAmbientLightingSingleBlock(this, n);
                                         }
 
 
