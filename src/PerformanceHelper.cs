@@ -1,12 +1,18 @@
 using System;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Graphics;
 
 namespace New_World_Creation
 {
+    /// <summary>
+    /// Keeps the running game.
+    /// </summary>
     public static class PerformanceHelper
     {
-        public static void InitializeWithGame(Game game) { }
+        public static Game game { get; private set; }
+
+        public static void InitializeWithGame(Game game)
+        {
+            PerformanceHelper.game = game;
+        }
     }
 }
