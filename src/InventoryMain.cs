@@ -7,6 +7,13 @@ namespace New_World_Creation
 {
     public partial class Inventory
     {
-        void updateMainInventory() { throw new NotImplementedException(); }
+        /// <summary>
+        /// The open inventory is the info view that drawInventory shows, so it is closed the same
+        /// way: any face button, through updateOptions.
+        /// </summary>
+        void updateMainInventory()
+        {
+            updateOptions();
+        }
     }
 }
