@@ -111,6 +111,60 @@ namespace New_World_Creation.Tests
             Frame();
         }
 
+        /// <summary>
+        /// Reads a field or property the game keeps to itself, as a debugger would.
+        /// </summary>
+        public static object Field(object owner, string name)
+        {
+            Type type = owner as Type ?? owner.GetType();
+            object target = owner is Type ? null : owner;
+            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+            for (; type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, all);
+                if (field != null)
+                    return field.GetValue(target);
+                PropertyInfo property = type.GetProperty(name, all);
+                if (property != null)
+                    return property.GetValue(target);
+            }
+            throw new MissingMemberException(name);
+        }
+
+        public string TitleState { get { return Field(Game1.titleScreen, "state").ToString(); } }
+
+        /// <summary>
+        /// From wherever the run is, on to the title menu list.
+        /// </summary>
+        public void ReachTitleMenu()
+        {
+            FramesUntil(() => Game1.gameState == Game1.GameState.title && !Game1.accessingStorage, 60);
+            if (((MyFirstLibrary.StandardTitle)Field(Game1.titleScreen, "title")).getState != MyFirstLibrary.StandardTitle.State.options)
+                Press(Buttons.Start);
+            FramesUntil(() => TitleState == "title" && !Game1.accessingStorage);
+        }
+
+        /// <summary>
+        /// From the title menu: START, an empty slot, ready in the lobby, through the first-time
+        /// help, into play with player 1.
+        /// </summary>
+        public void ReachPlay()
+        {
+            if (Game1.gameState == Game1.GameState.playingMainGame)
+                return;
+            ReachTitleMenu();
+            Press(Buttons.A);
+            FramesUntil(() => TitleState == "worldSelection");
+            while (!Game1.titleScreen.newWorld)
+                Press(Buttons.DPadDown);
+            Press(Buttons.A);
+            Press(Buttons.X);
+            FramesUntil(() => Game1.gameState == Game1.GameState.playingMainGame, 60);
+            Frames(2);
+            while (Game1.players[0].state == Player.State.paused)
+                Press(Buttons.A);
+        }
+
         public void Dispose()
         {
             work.CompleteAdding();
