@@ -3618,8 +3618,15 @@ namespace New_World_Creation
             state = 4;
         }
 
+        /// <summary>
+        /// There is no lying pose, so the player rests in the middle of the bed, sunk into it as
+        /// into a sofa, in the sitting state until A or B; updateSitting leaves them there.
+        /// </summary>
         public void layDown()
         {
+            state = 4;
+            position.X = itemInteractionBlock.getRect.Center.X - torsoRect.Width / 2;
+            position.Y = itemInteractionBlock.getRect.Bottom - 20;
         }
 
         /// <summary>
