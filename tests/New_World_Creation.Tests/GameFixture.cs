@@ -153,6 +153,9 @@ namespace New_World_Creation.Tests
             if (Game1.gameState == Game1.GameState.playingMainGame)
                 return;
             ReachTitleMenu();
+            // The menu keeps its selection when an earlier test left it on another entry.
+            while ((int)Field(Field(Field(Game1.titleScreen, "title"), "menu"), "selection") != 0)
+                Press(Buttons.DPadUp);
             Press(Buttons.A);
             FramesUntil(() => TitleState == "worldSelection");
             while (!Game1.titleScreen.newWorld)
