@@ -33,7 +33,7 @@ namespace New_World_Creation
         }
 
         //updates the position coordinates. works out a new position if a current is active
-        public void update()
+        public virtual void update()
         {
             currentWireRef = Game1.gameWorld.getBlockReference(i, j, k, l, 3);
 
@@ -66,8 +66,14 @@ namespace New_World_Creation
             }
         }
 
+        //hands a side branch of the wire to a new current
+        protected virtual void branch(int i, int j, int k, int l, int wireRef)
+        {
+            Game1.players[playerindex].newCurrent(i, j, k, l, wireRef);
+        }
+
         //moves the current in the direction specified by the wire block being fed power
-        void moveCurrent()
+        protected void moveCurrent()
         {
             // Plain wire spreads to every matching neighbour; directional wires (else branch) step
             // only one way.
@@ -101,7 +107,7 @@ namespace New_World_Creation
                     }
                     else
                     {
-                        Game1.players[playerindex].newCurrent(i, j, k + 1, l, wireRef);
+                        branch(i, j, k + 1, l, wireRef);
                     }
 
                     numberOfDouble++;
@@ -117,7 +123,7 @@ namespace New_World_Creation
                     }
                     else
                     {
-                        Game1.players[playerindex].newCurrent(i, j, k, l - 1, wireRef);
+                        branch(i, j, k, l - 1, wireRef);
                     }
 
                     numberOfDouble++;
@@ -133,7 +139,7 @@ namespace New_World_Creation
                     }
                     else
                     {
-                        Game1.players[playerindex].newCurrent(i, j, k, l + 1, wireRef);
+                        branch(i, j, k, l + 1, wireRef);
                     }
 
                     numberOfDouble++;
