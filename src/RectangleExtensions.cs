@@ -31,11 +31,13 @@ namespace New_World_Creation
         /// <summary>
         /// How far a's bottom sits below the slope inside b, as a positive Y (X is always 0). With
         /// left the surface runs from b's top-left corner down to its bottom-right, otherwise from
-        /// the bottom-left up to the top-right. The slope is sampled under a's centre.
+        /// the bottom-left up to the top-right. The slope is sampled under a's higher corner, where
+        /// a box rests on it; sampled under the centre, the box would still be half a width below
+        /// the top when it meets the block the slope leads up to, and be pushed back from it.
         /// </summary>
         public static Vector2 GetIntersectionDepthTriangle(Rectangle a, Rectangle b, bool left)
         {
-            float x = MathHelper.Clamp(a.Center.X, b.Left, b.Right);
+            float x = MathHelper.Clamp(left ? a.Left : a.Right, b.Left, b.Right);
             float rise = (x - b.Left) * b.Height / b.Width;
             float surfaceY = left ? b.Top + rise : b.Bottom - rise;
             return new Vector2(0, Math.Max(0, a.Bottom - surfaceY));
