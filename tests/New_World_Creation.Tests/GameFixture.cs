@@ -134,7 +134,8 @@ namespace New_World_Creation.Tests
         public string TitleState { get { return Field(Game1.titleScreen, "state").ToString(); } }
 
         /// <summary>
-        /// From wherever the run is, on to the title menu list.
+        /// From wherever the run is, on to the title menu list with the cursor on START (the menu
+        /// keeps its selection where an earlier visit left it).
         /// </summary>
         public void ReachTitleMenu()
         {
@@ -142,6 +143,8 @@ namespace New_World_Creation.Tests
             if (((MyFirstLibrary.StandardTitle)Field(Game1.titleScreen, "title")).getState != MyFirstLibrary.StandardTitle.State.options)
                 Press(Buttons.Start);
             FramesUntil(() => TitleState == "title" && !Game1.accessingStorage);
+            while ((int)Field(Field(Field(Game1.titleScreen, "title"), "menu"), "selection") != 0)
+                Press(Buttons.DPadUp);
         }
 
         /// <summary>
@@ -153,9 +156,6 @@ namespace New_World_Creation.Tests
             if (Game1.gameState == Game1.GameState.playingMainGame)
                 return;
             ReachTitleMenu();
-            // The menu keeps its selection when an earlier test left it on another entry.
-            while ((int)Field(Field(Field(Game1.titleScreen, "title"), "menu"), "selection") != 0)
-                Press(Buttons.DPadUp);
             Press(Buttons.A);
             FramesUntil(() => TitleState == "worldSelection");
             while (!Game1.titleScreen.newWorld)

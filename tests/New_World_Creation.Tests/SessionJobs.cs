@@ -85,8 +85,6 @@ namespace New_World_Creation.Tests
         void reachSlotList()
         {
             fx.ReachTitleMenu();
-            while (titleSelection != 0)
-                fx.Press(Buttons.DPadUp);
             fx.Press(Buttons.A);
             fx.FramesUntil(() => fx.TitleState == "worldSelection");
         }

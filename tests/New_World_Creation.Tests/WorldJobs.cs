@@ -17,7 +17,7 @@ namespace New_World_Creation.Tests
         [Fact]
         public void J301_world_slots_list_storage_wrap_delete_refuse_in_trial_and_open_the_lobby()
         {
-            ReachStart();
+            fx.ReachTitleMenu();
             string folder = Path.Combine(fx.storageRoot, (string)GameFixture.Field(typeof(Storage), "containerName"));
             Directory.CreateDirectory(folder);
             string saved = Path.Combine(folder, Storage.accessWorlds[1]);
@@ -366,23 +366,12 @@ namespace New_World_Creation.Tests
         {
             if (fx.TitleState == "gameLobby")
                 return;
-            ReachStart();
+            fx.ReachTitleMenu();
             fx.Press(Buttons.A);
             fx.FramesUntil(() => fx.TitleState == "worldSelection");
             while (!Game1.titleScreen.newWorld)
                 fx.Press(Buttons.DPadDown);
             fx.Press(Buttons.A);
-        }
-
-        /// <summary>
-        /// The title menu with the cursor on START; the menu keeps it where an earlier visit left it.
-        /// </summary>
-        void ReachStart()
-        {
-            fx.ReachTitleMenu();
-            object menu = GameFixture.Field(GameFixture.Field(Game1.titleScreen, "title"), "menu");
-            while ((int)GameFixture.Field(menu, "selection") != 0)
-                fx.Press(Buttons.DPadUp);
         }
 
         // Rows and columns counted over the whole world; World carries them into their screen.
