@@ -701,6 +701,14 @@ namespace New_World_Creation // Class to hold inventory for player
             {
                 spritebatch.DrawString(Game1.font, infoStrings[i], infoStringVects[i], i == 0 ? Color.Yellow : Color.White);
             }
+            // The summary lines openInfo lays out half an element apart, as drawMainInventory's
+            // info view draws them; the font is scaled to that spacing.
+            spritebatch.Draw(summaryBorder, mainInventoryElementArray[0, 0].getElementVect, new Color(128, 64, 64));
+            float summaryScale = Math.Min(1f, InventoryElement.texture.Height * 0.5f / Game1.font.LineSpacing);
+            for (int i = 0; i < summaryStrings.Length; i++)
+            {
+                spritebatch.DrawString(Game1.font, summaryStrings[i], summaryStringVects[i], Color.White, 0f, Vector2.Zero, summaryScale, SpriteEffects.None, 0f);
+            }
             spritebatch.End();
             drawClosedInventory(spritebatch);
         }
