@@ -12,7 +12,7 @@ namespace Microsoft.Xna.Framework.Storage
     {
         static readonly object sync = new object();
 
-        public static string RootDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "New_World_Creation");
+        public static string RootDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "New_World_Creation");
 
         public bool IsConnected { get { return true; } }
 
