@@ -16,14 +16,7 @@ namespace New_World_Creation.Tests
     /// </summary>
     public partial class Jobs
     {
-        static Player P { get { return Game1.players[0]; } }
-
-        static int At(int row, int col, int layer)
-        {
-            return Game1.gameWorld.getBlockReference(0, 0, row, col, layer);
-        }
-
-        void Set(int row, int col, int layer, int value)
+        void SetCell(int row, int col, int layer, int value)
         {
             fx.Run(() =>
             {
@@ -41,7 +34,7 @@ namespace New_World_Creation.Tests
         (int row, int col) BuildSite()
         {
             fx.ReachPlay();
-            int row = (P.boundingRect.Bottom + 39) / 40, col = P.boundingRect.Center.X / 40;
+            int row = (P1.boundingRect.Bottom + 39) / 40, col = P1.boundingRect.Center.X / 40;
             fx.Run(() =>
             {
                 for (int r = row - 7; r <= row + 1; r++)
@@ -49,7 +42,7 @@ namespace New_World_Creation.Tests
                         for (int layer = 3; layer >= 0; layer--)
                             Game1.gameWorld.changeBlockRef(0, 0, r, c, layer, layer == 0 && r >= row ? ID.earth : 0);
             });
-            fx.FramesUntil(() => P.isOnFloor && P.boundingRect.Bottom == row * 40);
+            fx.FramesUntil(() => P1.isOnFloor && P1.boundingRect.Bottom == row * 40);
             return (row, col);
         }
 
@@ -58,7 +51,7 @@ namespace New_World_Creation.Tests
         /// </summary>
         static Vector2 Aim(int row, int col)
         {
-            Point centre = P.boundingRect.Center;
+            Point centre = P1.boundingRect.Center;
             return new Vector2((col * 40 + 20 - centre.X) / 120f, -(row * 40 + 20 - centre.Y) / 120f);
         }
 
@@ -75,18 +68,18 @@ namespace New_World_Creation.Tests
             check?.Invoke();
             fx.Hold(0, GameFixture.Pad());
             // The hand shakes when nothing could be done; the next pull waits for it.
-            fx.FramesUntil(() => !(bool)GameFixture.Field(P, "disableAction"));
+            fx.FramesUntil(() => !(bool)GameFixture.Field(P1, "disableAction"));
         }
 
         void LeftSlot(int slot)
         {
-            while (P.inventory.getActiveSlotLeft != slot)
+            while (P1.inventory.getActiveSlotLeft != slot)
                 fx.Press(Buttons.LeftShoulder);
         }
 
         void RightTool(int reference)
         {
-            while (P.inventory.getActiveItemRight().getReference != reference)
+            while (P1.inventory.getActiveItemRight().getReference != reference)
                 fx.Press(Buttons.RightShoulder);
         }
 
@@ -96,8 +89,8 @@ namespace New_World_Creation.Tests
         void HoldItem(int reference)
         {
             LeftSlot(2);
-            P.inventory.mainInventoryItems[2, 0].reallocateInventoryItem(reference, 1);
-            fx.Run(() => P.inventory.resetWeapons());
+            P1.inventory.mainInventoryItems[2, 0].reallocateInventoryItem(reference, 1);
+            fx.Run(() => P1.inventory.resetWeapons());
         }
 
         /// <summary>
@@ -114,7 +107,7 @@ namespace New_World_Creation.Tests
                 {
                     device.SetRenderTarget(target);
                     device.Clear(Color.Black);
-                    P.inventory.drawInventory(Game1.spriteBatch);
+                    P1.inventory.drawInventory(Game1.spriteBatch);
                     device.SetRenderTarget(null);
                     pixels = new Color[target.Width * target.Height];
                     target.GetData(pixels);
@@ -148,14 +141,14 @@ namespace New_World_Creation.Tests
         public void J401_hotbar_shoulders_move_each_hand_the_dpad_picks_block_and_tileset_icons_and_quantities_show()
         {
             fx.ReachPlay();
-            Inventory inv = P.inventory;
+            Inventory inv = P1.inventory;
             List<int>[] front = (List<int>[])GameFixture.Field(inv, "frontBlocks"), items = (List<int>[])GameFixture.Field(inv, "itemBlocks");
 
             int right = inv.getActiveSlotRight;
             fx.Press(Buttons.RightShoulder);
             Assert.Equal(right == 9 ? 5 : right + 1, inv.getActiveSlotRight);
             RightTool(ID.axe);
-            Assert.Equal(GenericWeapon.WeaponType.axe, P.getRightWeapon.weaponType);
+            Assert.Equal(GenericWeapon.WeaponType.axe, P1.getRightWeapon.weaponType);
 
             LeftSlot(1);
             while ((int)GameFixture.Field(inv, "tileSetSelection") > 0)
@@ -189,12 +182,12 @@ namespace New_World_Creation.Tests
         public void J402_Y_shows_the_left_hand_item_info_and_A_B_X_Y_close_it()
         {
             fx.ReachPlay();
-            Inventory inv = P.inventory;
+            Inventory inv = P1.inventory;
             LeftSlot(2);
             foreach (Buttons close in new[] { Buttons.A, Buttons.B, Buttons.X, Buttons.Y })
             {
                 fx.Press(Buttons.Y);
-                Assert.Equal(6, P.state);
+                Assert.Equal(6, P1.state);
                 Assert.True(inv.getInventoryActive);
                 string[] info = (string[])GameFixture.Field(inv, "infoStrings"), summary = (string[])GameFixture.Field(inv, "summaryStrings");
                 Assert.Equal(inv.getActiveItemLeft().title, info[0]);
@@ -208,7 +201,7 @@ namespace New_World_Creation.Tests
                 Color[] shown = DrawInventory();
                 Assert.All((Vector2[])GameFixture.Field(inv, "summaryStringVects"), corner => Assert.Contains(Pixels(shown, corner, 0, 4, 60, 16), pixel => pixel.R > 200 && pixel.B > 200));
                 fx.Press(close);
-                Assert.Equal(1, P.state);
+                Assert.Equal(1, P1.state);
                 Assert.False(inv.getInventoryActive);
             }
         }
@@ -217,7 +210,7 @@ namespace New_World_Creation.Tests
         public void J403_the_trigger_places_at_the_guide_in_four_layers_and_water_flows()
         {
             (int row, int col) = BuildSite();
-            Inventory inv = P.inventory;
+            Inventory inv = P1.inventory;
             // The natural tileset: earth and water, the rear wall, plants that stand on a floor.
             LeftSlot(1);
             while ((int)GameFixture.Field(inv, "tileSetSelection") > 0)
@@ -226,36 +219,36 @@ namespace New_World_Creation.Tests
                 fx.Press(Buttons.DPadDown);
 
             Use(Aim(row - 1, col + 2));
-            Assert.Equal(ID.earth, At(row - 1, col + 2, 0));
-            Assert.Equal(new Rectangle((col + 2) * 40, (row - 1) * 40, 40, 40), P.getActionGuide.getActionGuideRect);
+            Assert.Equal(ID.earth, Cell(row - 1, col + 2, 0));
+            Assert.Equal(new Rectangle((col + 2) * 40, (row - 1) * 40, 40, 40), P1.getActionGuide.getActionGuideRect);
 
             LeftSlot(3);
             Use(Aim(row - 3, col - 1));
-            Assert.Equal(inv.getActiveItemLeft().getReference, At(row - 3, col - 1, 2));
+            Assert.Equal(inv.getActiveItemLeft().getReference, Cell(row - 3, col - 1, 2));
 
             LeftSlot(4);
             Use(Aim(row - 1, col - 2));
-            Assert.Equal(inv.getActiveItemLeft().getReference, At(row - 1, col - 2, 3));
+            Assert.Equal(inv.getActiveItemLeft().getReference, Cell(row - 1, col - 2, 3));
 
             LeftSlot(2);
             Use(Aim(row - 1, col + 3));
-            Assert.Equal(inv.getActiveItemLeft().getReference, At(row - 1, col + 3, 1));
+            Assert.Equal(inv.getActiveItemLeft().getReference, Cell(row - 1, col + 3, 1));
 
             // Water poured into the air falls and spreads along the floor.
             LeftSlot(1);
             while (inv.getActiveItemLeft().getReference != ID.water10)
                 fx.Press(Buttons.DPadDown);
             Use(Aim(row - 3, col - 3));
-            fx.FramesUntil(() => At(row - 3, col - 3, 0) == 0 && Enumerable.Range(col - 8, 17).Count(c => At(row - 1, c, 0) > 0) >= 3);
+            fx.FramesUntil(() => Cell(row - 3, col - 3, 0) == 0 && Enumerable.Range(col - 8, 17).Count(c => Cell(row - 1, c, 0) > 0) >= 3);
 
             // With the stick idle, a held pickaxe aims itself at a block beside the player and
             // the trigger breaks that one.
             RightTool(ID.pickAxe);
             fx.Frames(2);
-            Assert.False(P.getActionGuide.active);
-            Assert.True(P.getActionGuide.autoAim);
-            Rectangle aimed = P.activeRect;
-            Assert.True(At(aimed.Y / 40, aimed.X / 40, 0) > ID.water10);
+            Assert.False(P1.getActionGuide.active);
+            Assert.True(P1.getActionGuide.autoAim);
+            Rectangle aimed = P1.activeRect;
+            Assert.True(Cell(aimed.Y / 40, aimed.X / 40, 0) > ID.water10);
             Hit(ID.pickAxe, aimed.Y / 40, aimed.X / 40, 0, guided: false);
         }
 
@@ -266,13 +259,13 @@ namespace New_World_Creation.Tests
         void Hit(int tool, int row, int col, int layer, bool guided = true)
         {
             RightTool(tool);
-            int block = At(row, col, layer);
-            for (int n = 0; n < 5 && At(row, col, layer) == block; n++)
+            int block = Cell(row, col, layer);
+            for (int n = 0; n < 5 && Cell(row, col, layer) == block; n++)
             {
                 object spilled = GameFixture.Field(Game1.particleList, "nextParticle");
                 Use(guided ? Aim(row, col) : Vector2.Zero, false, () => Assert.NotEqual(spilled, GameFixture.Field(Game1.particleList, "nextParticle")));
             }
-            Assert.NotEqual(block, At(row, col, layer));
+            Assert.NotEqual(block, Cell(row, col, layer));
         }
 
         [Fact]
@@ -281,33 +274,33 @@ namespace New_World_Creation.Tests
             (int row, int col) = BuildSite();
             // A block with an ornament on it and water held beside it; a background wall, a wire,
             // a table and a tree.
-            Set(row - 1, col + 2, 0, ID.stoneBrick);
-            Set(row - 2, col + 2, 1, ID.terracottaPlantPot);
-            Set(row - 1, col + 4, 0, ID.stoneBrick);
-            Set(row - 1, col + 3, 0, ID.water10);
-            Set(row - 2, col - 2, 2, 514);
-            Set(row - 1, col - 2, 3, 769);
-            Set(row - 1, col - 3, 1, ID.set1Table);
+            SetCell(row - 1, col + 2, 0, ID.stoneBrick);
+            SetCell(row - 2, col + 2, 1, ID.terracottaPlantPot);
+            SetCell(row - 1, col + 4, 0, ID.stoneBrick);
+            SetCell(row - 1, col + 3, 0, ID.water10);
+            SetCell(row - 2, col - 2, 2, 514);
+            SetCell(row - 1, col - 2, 3, 769);
+            SetCell(row - 1, col - 3, 1, ID.set1Table);
             fx.Frames(5);
 
             Hit(ID.pickAxe, row - 1, col + 2, 0);
-            Assert.Equal(0, At(row - 2, col + 2, 1));
-            fx.FramesUntil(() => At(row - 1, col + 2, 0) > 0 && At(row - 1, col + 2, 0) <= ID.water10);
+            Assert.Equal(0, Cell(row - 2, col + 2, 1));
+            fx.FramesUntil(() => Cell(row - 1, col + 2, 0) > 0 && Cell(row - 1, col + 2, 0) <= ID.water10);
 
             Hit(ID.hammer, row - 2, col - 2, 2);
-            Assert.Equal(0, At(row - 2, col - 2, 2));
+            Assert.Equal(0, Cell(row - 2, col - 2, 2));
             Hit(ID.wireCutters, row - 1, col - 2, 3);
-            Assert.Equal(0, At(row - 1, col - 2, 3));
+            Assert.Equal(0, Cell(row - 1, col - 2, 3));
             Hit(ID.axe, row - 1, col - 3, 1);
-            Assert.Equal(0, At(row - 1, col - 3, 1));
+            Assert.Equal(0, Cell(row - 1, col - 3, 1));
 
             // The tree: cut at the foot, it leaves the world as a whole, falls, then lands.
             for (int r = row - 1; r >= row - 3; r--)
-                Set(r, col - 3, 1, ID.forestTree);
-            Set(row - 4, col - 3, 1, ID.forestTreeCap);
+                SetCell(r, col - 3, 1, ID.forestTree);
+            SetCell(row - 4, col - 3, 1, ID.forestTreeCap);
             FallingTree[] trees = (FallingTree[])GameFixture.Field(Game1.screenRects, "fallingTrees");
             Hit(ID.axe, row - 1, col - 3, 1);
-            Assert.All(new[] { row - 1, row - 2, row - 3, row - 4 }, r => Assert.Equal(0, At(r, col - 3, 1)));
+            Assert.All(new[] { row - 1, row - 2, row - 3, row - 4 }, r => Assert.Equal(0, Cell(r, col - 3, 1)));
             fx.FramesUntil(() => !trees.Any(tree => tree.active), 20);
             // It fell away from the player, who stands to its right, and lies flat.
             Assert.Contains(trees, tree => ((System.Collections.ICollection)GameFixture.Field(tree, "segments")).Count == 4 && (float)GameFixture.Field(tree, "angle") == -MathHelper.PiOver2);
@@ -317,7 +310,7 @@ namespace New_World_Creation.Tests
         public void J410_stacks_fill_to_their_maximum_then_overflow_and_tools_never_stack()
         {
             fx.ReachPlay();
-            Inventory inv = P.inventory;
+            Inventory inv = P1.inventory;
             InventoryItem[,] slots = inv.mainInventoryItems;
             // Row 0 has two free slots, 0 and 9; the four rows below are all free.
             void clear()
@@ -367,11 +360,11 @@ namespace New_World_Creation.Tests
             {
                 HoldItem(item);
                 Use(Aim(r, c));
-                Assert.Equal(0, At(r, c, 1));
+                Assert.Equal(0, Cell(r, c, 1));
                 foreach (var (supportRow, supportCol, layer) in support)
-                    Set(supportRow, supportCol, layer, layer == 0 ? ID.stoneBrick : 514);
+                    SetCell(supportRow, supportCol, layer, layer == 0 ? ID.stoneBrick : 514);
                 Use(Aim(r, c));
-                Assert.Equal(item, At(r, c, 1));
+                Assert.Equal(item, Cell(r, c, 1));
             }
             // The D-pad puts the build list's item back in the slot.
             fx.Press(Buttons.DPadDown);
@@ -385,10 +378,10 @@ namespace New_World_Creation.Tests
             // A basin five cells wide on the floor, walled at both ends, and ten units of water
             // three rows above its middle.
             int left = col + 2;
-            Set(row - 1, left - 1, 0, ID.stoneBrick);
-            Set(row - 1, left + 5, 0, ID.stoneBrick);
-            Set(row - 4, left + 2, 0, ID.water10);
-            int[] levels(int r) { return Enumerable.Range(left, 5).Select(c => At(r, c, 0)).ToArray(); }
+            SetCell(row - 1, left - 1, 0, ID.stoneBrick);
+            SetCell(row - 1, left + 5, 0, ID.stoneBrick);
+            SetCell(row - 4, left + 2, 0, ID.water10);
+            int[] levels(int r) { return Enumerable.Range(left, 5).Select(c => Cell(r, c, 0)).ToArray(); }
             fx.FramesUntil(() => levels(row - 1).Min() > 0 && levels(row - 1).Max() - levels(row - 1).Min() <= 1, 60);
             Assert.Equal(10, levels(row - 1).Sum());
             Assert.All(new[] { row - 2, row - 3, row - 4 }, r => Assert.Equal(0, levels(r).Sum()));

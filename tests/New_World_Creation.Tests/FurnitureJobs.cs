@@ -49,7 +49,7 @@ namespace New_World_Creation.Tests
             fx.Run(() => Game1.gameWorld.changeBlockRef(0, 0, standRow - up, standColumn + right, layer, id));
         }
 
-        int At(int up, int right, int layer)
+        int Near(int up, int right, int layer)
         {
             return Game1.gameWorld.getBlockReference(0, 0, standRow - up, standColumn + right, layer);
         }
@@ -101,7 +101,7 @@ namespace New_World_Creation.Tests
         /// <summary>
         /// The right stick that puts the action guide on a cell.
         /// </summary>
-        Vector2 Aim(int up, int right)
+        Vector2 AimNear(int up, int right)
         {
             var (screen, k, l) = Loaded(up, right);
             Point cell = screen.screenBlockRects[k, l].Center;
@@ -150,9 +150,9 @@ namespace New_World_Creation.Tests
             Put(0, 2, 1, ID.set1DoorClosed);
             Assert.Equal((true, false), Prompts());
             fx.Press(Buttons.X);
-            Assert.Equal(ID.set1DoorOpenRight, At(0, 2, 1));
+            Assert.Equal(ID.set1DoorOpenRight, Near(0, 2, 1));
             fx.Press(Buttons.X);
-            Assert.Equal(ID.set1DoorClosed, At(0, 2, 1));
+            Assert.Equal(ID.set1DoorClosed, Near(0, 2, 1));
 
             Rectangle door = Item(0, 2).getRect;
             WalkRight(() => false);
@@ -166,9 +166,9 @@ namespace New_World_Creation.Tests
             {
                 Put(0, 2, 1, shut);
                 fx.Press(Buttons.X);
-                Assert.Equal(open, At(0, 2, 1));
+                Assert.Equal(open, Near(0, 2, 1));
                 fx.Press(Buttons.X);
-                Assert.Equal(shut, At(0, 2, 1));
+                Assert.Equal(shut, Near(0, 2, 1));
             }
             Put(0, 2, 1, 0);
         }
@@ -179,22 +179,22 @@ namespace New_World_Creation.Tests
             Stage();
             Put(1, 2, 1, ID.set1LightOff);
             fx.Press(Buttons.X);
-            Assert.Equal(ID.set1LightOn, At(1, 2, 1));
+            Assert.Equal(ID.set1LightOn, Near(1, 2, 1));
             Assert.Equal(1f, Light("staticLight", 1, 2));
             Assert.Equal(0.5f, Light("staticLight", 1, 5));
             fx.Press(Buttons.X);
-            Assert.Equal(ID.set1LightOff, At(1, 2, 1));
+            Assert.Equal(ID.set1LightOff, Near(1, 2, 1));
             Assert.Equal(0f, Light("staticLight", 1, 2));
 
             // Lit again, then broken with the axe (right hand, aimed up at the lamp).
             fx.Press(Buttons.X);
             while (P1.inventory.getActiveItemRight().getReference != 1035)
                 fx.Press(Buttons.RightShoulder);
-            Vector2 aim = Aim(1, 2);
+            Vector2 aim = AimNear(1, 2);
             fx.Hold(0, GameFixture.Pad(rightStick: aim));
             fx.Frame();
             fx.Hold(0, GameFixture.Pad(rightStick: aim, rightTrigger: 1));
-            fx.FramesUntil(() => At(1, 2, 1) == 0, 20);
+            fx.FramesUntil(() => Near(1, 2, 1) == 0, 20);
             fx.Hold(0, GameFixture.Pad());
             fx.Frames(2);
             Assert.Equal(0f, Light("staticLight", 1, 2));
@@ -222,18 +222,18 @@ namespace New_World_Creation.Tests
             Put(1, 5, 1, ID.set1LightOff);
             Put(1, 8, 1, ID.set2LightOff);
             fx.Press(Buttons.X);
-            Assert.Equal(ID.set1SwitchOn, At(1, 2, 1));
+            Assert.Equal(ID.set1SwitchOn, Near(1, 2, 1));
             fx.Frames(8);
-            Assert.Equal(ID.set1LightOn, At(1, 5, 1));
-            Assert.Equal(ID.set2LightOn, At(1, 8, 1));
+            Assert.Equal(ID.set1LightOn, Near(1, 5, 1));
+            Assert.Equal(ID.set2LightOn, Near(1, 8, 1));
             Assert.Equal(1f, Light("staticLight", 1, 8));
-            Assert.Equal(ID.redWire2, At(1, 8, 3));
+            Assert.Equal(ID.redWire2, Near(1, 8, 3));
 
             fx.Press(Buttons.X);
             fx.Frames(8);
-            Assert.Equal(ID.set1SwitchOff, At(1, 2, 1));
-            Assert.Equal(ID.set1LightOff, At(1, 5, 1));
-            Assert.Equal(ID.set2LightOff, At(1, 8, 1));
+            Assert.Equal(ID.set1SwitchOff, Near(1, 2, 1));
+            Assert.Equal(ID.set1LightOff, Near(1, 5, 1));
+            Assert.Equal(ID.set2LightOff, Near(1, 8, 1));
             Assert.Equal(0f, Light("staticLight", 1, 8));
         }
 
@@ -242,7 +242,7 @@ namespace New_World_Creation.Tests
         {
             Stage();
             HoldLeft(4, ID.transporter);
-            Vector2 aim = Aim(0, 2);
+            Vector2 aim = AimNear(0, 2);
             fx.Hold(0, GameFixture.Pad(rightStick: aim));
             fx.Frame();
             fx.Hold(0, GameFixture.Pad(rightStick: aim, leftTrigger: 1));
@@ -250,7 +250,7 @@ namespace New_World_Creation.Tests
             fx.Hold(0, GameFixture.Pad());
             fx.Frame();
             PutLeftAway();
-            Assert.Equal(ID.transporter, At(0, 2, 1));
+            Assert.Equal(ID.transporter, Near(0, 2, 1));
             int row = standRow, column = standColumn + 2;
             World world = Game1.gameWorld;
             Assert.Equal((row / 10, column / 20, row % 10, column % 20), (world.spawnI, world.spawnJ, world.spawnK, world.spawnL));
@@ -281,7 +281,7 @@ namespace New_World_Creation.Tests
                 Assert.True(P1.boundingRect.Intersects(Item(0, 2).getRect), "on the seat " + seat);
                 fx.Press(up);
                 Assert.Equal(1, P1.state);
-                Assert.Equal(seat, At(0, 2, 1));
+                Assert.Equal(seat, Near(0, 2, 1));
                 Put(0, 2, 1, 0);
             }
         }
@@ -305,12 +305,12 @@ namespace New_World_Creation.Tests
             Put(3, 4, 1, ID.set1LightOff);
             fx.Run(() => Game1.screenRects.newCurrent(0, 0, standRow - 1, standColumn + 2, ID.redWire));
             fx.Frames(10);
-            Assert.Equal(ID.set1LightOn, At(1, 6, 1));
-            Assert.Equal(ID.set1LightOn, At(3, 4, 1));
-            Assert.Equal(ID.set1LightOff, At(1, 8, 1));
-            Assert.Equal(ID.redWire2, At(1, 3, 3));
-            Assert.Equal(ID.redWire, At(1, 8, 3));
-            Assert.Equal(ID.rightChannel, At(1, 5, 3));
+            Assert.Equal(ID.set1LightOn, Near(1, 6, 1));
+            Assert.Equal(ID.set1LightOn, Near(3, 4, 1));
+            Assert.Equal(ID.set1LightOff, Near(1, 8, 1));
+            Assert.Equal(ID.redWire2, Near(1, 3, 3));
+            Assert.Equal(ID.redWire, Near(1, 8, 3));
+            Assert.Equal(ID.rightChannel, Near(1, 5, 3));
         }
 
         [Fact]
@@ -322,9 +322,9 @@ namespace New_World_Creation.Tests
                 Put(0, 2, 1, left);
                 Assert.Equal((true, true), Prompts());
                 fx.Press(Buttons.B);
-                Assert.Equal(right, At(0, 2, 1));
+                Assert.Equal(right, Near(0, 2, 1));
                 fx.Press(Buttons.B);
-                Assert.Equal(left, At(0, 2, 1));
+                Assert.Equal(left, Near(0, 2, 1));
             }
             Put(0, 2, 1, 0);
         }
