@@ -115,9 +115,10 @@ namespace New_World_Creation
                 centre.Y += cameraDirection.Y * velocity;
             }
 
-            // Whole-pixel positions keep tiles from shimmering between pixels.
-            centre.X = (int)centre.X;
-            centre.Y = (int)centre.Y;
+            // Whole-pixel positions keep tiles from shimmering between pixels. Rounding towards
+            // the goal keeps steps under a pixel from being lost, so the camera reaches it.
+            centre.X = (float)(cameraDirection.X > 0 ? Math.Ceiling(centre.X) : Math.Floor(centre.X));
+            centre.Y = (float)(cameraDirection.Y > 0 ? Math.Ceiling(centre.Y) : Math.Floor(centre.Y));
 
             centre = Vector2.Clamp(centre, minPos, maxPos);
 
@@ -142,7 +143,7 @@ namespace New_World_Creation
             cameraArea.Y = (int)centre.Y;
 
             //create a matrix to use as the cameras transformation
-            transform = Matrix.CreateScale(new Vector3(1, 1, 0)) * Matrix.CreateTranslation(new Vector3(-centre.X, -centre.Y, 0));
+            transform = Matrix.CreateScale(new Vector3(scale, scale, 0)) * Matrix.CreateTranslation(new Vector3(-centre.X * scale, -centre.Y * scale, 0));
         }
 
         //sets the minimum and maximum world coordinates when the game world is initially loaded
@@ -239,7 +240,8 @@ namespace New_World_Creation
             // Full-height views use a smaller parallax factor than split views.
             parallaxYMod = (viewport.Height == Game1.standardSizeViewport.Height) ? 0.25f : 0.5f;
 
-            // A new render target is made on each call; the old one is just replaced.
+            // A new render target is made on each call, and the old one is released.
+            renderTarget?.Dispose();
             renderTarget = new RenderTarget2D(Game1.graphics.GraphicsDevice, viewport.Width, viewport.Height);
 
             setCameraClamp();

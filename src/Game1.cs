@@ -191,8 +191,9 @@ namespace New_World_Creation
             for (int player = 0; player < blurEffect.Length; player++)
             {
                 // Each player gets its own blur effect, because SetBlurEffectParameters sets
-                // offsets from that player's render target size.
-                blurEffect[player] = Content.Load<Effect>("GaussianBlur");
+                // offsets from that player's render target size. The content manager hands out
+                // one cached effect, so each player takes a copy of it.
+                blurEffect[player] = Content.Load<Effect>("GaussianBlur").Clone();
             }
 
             logoScreen = new LogoScreen(Content.Load<Texture2D>("prototypeLogo3"), new Vector2(GraphicsDevice.Viewport.Bounds.Center.X, GraphicsDevice.Viewport.Bounds.Center.Y));

@@ -287,7 +287,7 @@ namespace New_World_Creation
             outfitVects[playerIndex].X = Game1.graphics.GraphicsDevice.Viewport.Width * 0.5f - outfitSources[playerIndex].Width * outfitScale / 2;
             // The sprite is placed against this player's row, so the rows must already be laid
             // out.
-            outfitVects[playerIndex].Y = playerSlotVects[playerIndex + 1].Y + outfitStringVectGuide.Y * 0.5f - outfitTexture.Height * 0.5f;
+            outfitVects[playerIndex].Y = playerSlotVects[playerIndex + 1].Y + outfitStringVectGuide.Y * 0.5f - outfitTexture.Height * outfitScale * 0.5f;
         }
 
         public void draw(SpriteBatch spriteBatch)

@@ -327,7 +327,7 @@ namespace New_World_Creation // Class to hold inventory for player
             // Light strength is recomputed after both held items change, since it depends on them.
             Game1.players[playerIndex].changeLightStrength();
             // Slot 4 holds the mechanic blocks, so selecting it in the left hand turns on
-            // mechanics mode.
+            // mechanics mode, as do the wire cutters of slot 8 in the right hand.
             if (activeSlotLeft == 4 || activeSlotRight == 8)
             {
                 Game1.players[playerIndex].mechanics = true;

@@ -3779,7 +3779,7 @@ namespace New_World_Creation
                 }
                 else
                 {
-                    transportTimer -= gameTime.ElapsedGameTime.Milliseconds;
+                    // updateTransport counts the timer down; it is not counted here a second time.
                     if (Math.Abs(transportTimer % 5) == 0)
                     {
                         int color = randomColorSelection.Next(0, 2);

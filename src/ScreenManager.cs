@@ -3215,7 +3215,7 @@ namespace New_World_Creation
                                             {
                                                 if (activeScreenArray[q].itemLayerBlocks[o, p].damage(k))
                                                 {
-                                                    l = Game1.gameWorld.getBlockReference(player.activeBlockRef[0], player.activeBlockRef[1], o - 1, p, 1);
+                                                    l = Game1.gameWorld.getBlockReference(i, n, o - 1, p, 1);
                                                     if (j == 501 && (l == 501 || l == 502))
                                                     {
                                                         addFallingTree(i, n, o, p, j, player.multiplayerindex);

@@ -114,7 +114,7 @@ namespace New_World_Creation
                 result.AsyncWaitHandle.WaitOne();
 
                 //open a container from that hard drive
-                StorageContainer container = deviceForAll.EndOpenContainer(result);
+                using StorageContainer container = deviceForAll.EndOpenContainer(result);
 
                 //close the window that pops up when you do that
                 result.AsyncWaitHandle.Close();
@@ -129,7 +129,7 @@ namespace New_World_Creation
 
 
                 //here we are, creating a file to write too
-                Stream stream = container.CreateFile(filename);
+                using Stream stream = container.CreateFile(filename);
 
                 BinaryWriter binaryWriter = new BinaryWriter(stream);
 
@@ -161,7 +161,7 @@ namespace New_World_Creation
 
                 result.AsyncWaitHandle.WaitOne();
 
-                StorageContainer container = deviceForAll.EndOpenContainer(result);
+                using StorageContainer container = deviceForAll.EndOpenContainer(result);
 
                 result.AsyncWaitHandle.Close();
 
@@ -178,7 +178,7 @@ namespace New_World_Creation
                 }
 
                 //but if it has then open that damn file
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                using Stream stream = container.OpenFile(filename, FileMode.Open);
 
                 //thus allowing us to get stuff from it
                 BinaryReader binaryReader = new BinaryReader(stream);
@@ -254,7 +254,7 @@ namespace New_World_Creation
 
                 result.AsyncWaitHandle.WaitOne();
 
-                StorageContainer container = deviceForAll.EndOpenContainer(result);
+                using StorageContainer container = deviceForAll.EndOpenContainer(result);
 
                 result.AsyncWaitHandle.Close();
 
@@ -272,7 +272,7 @@ namespace New_World_Creation
                 }
 
                 //but if it has then open that damn file
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                using Stream stream = container.OpenFile(filename, FileMode.Open);
 
                 //thus allowing us to get stuff from it
                 BinaryReader binaryReader = new BinaryReader(stream);
@@ -313,7 +313,7 @@ namespace New_World_Creation
                 result.AsyncWaitHandle.WaitOne();
 
                 //open a container from that hard drive
-                StorageContainer container = deviceForAll.EndOpenContainer(result);
+                using StorageContainer container = deviceForAll.EndOpenContainer(result);
 
                 //close the window that pops up when you do that
                 result.AsyncWaitHandle.Close();
@@ -328,7 +328,7 @@ namespace New_World_Creation
 
 
                 //here we are, creating a file to write too
-                Stream stream = container.CreateFile(filename);
+                using Stream stream = container.CreateFile(filename);
 
                 BinaryWriter binaryWriter = new BinaryWriter(stream);
 

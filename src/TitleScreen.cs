@@ -511,10 +511,10 @@ namespace New_World_Creation
                                     Game1.graphics.GraphicsDevice.Viewport.Bounds.Center.Y - wordSize.Y / 2 + wordSize.Y * i);
                             }
 
-                            // Only slot 0 is tested here because the selection is still at slot 0
-                            // on arrival from the title or after a reset. Moving the cursor
-                            // recomputes newWorld for the new slot.
-                            newWorld = worldNames[0] == Game1.emptySaveSlot;
+                            // The selected slot is tested: slot 0 on arrival from the title, or
+                            // the slot just deleted. Moving the cursor recomputes newWorld for
+                            // the new slot.
+                            newWorld = worldNames[worldSlotSelection] == Game1.emptySaveSlot;
 
                             state = State.worldSelection;
                         }
@@ -528,6 +528,7 @@ namespace New_World_Creation
                             worldNames[i] = Game1.emptySaveSlot;
                         }
 
+                        newWorld = true;
                         state = State.worldSelection;
                     }
 

@@ -121,9 +121,7 @@ namespace New_World_Creation
                 case ID.setCosmeticBoots2:
                     description = "Knight's Boots";
                     texture = Armour.setCosmeticBoots2;
-                    // This case takes its appendage from the Prospector boots texture, not the
-                    // Knight's one.
-                    appendageTexture = Armour.setCosmeticBoots1;
+                    appendageTexture = Armour.setCosmeticBoots2;
                     appendageRotationVect = new Vector2(appendageTexture.Width / 2, appendageTexture.Height / 2);
                     frameWidth = texture.Width;
                     break;
@@ -744,7 +742,7 @@ namespace New_World_Creation
         
         public const int pelvisArmour1 = 7501;
 
-        public const int lastPelvis = 8000;
+        public const int lastPelvis = 7999;
 
         // FEET ARMOUR  =======================
 

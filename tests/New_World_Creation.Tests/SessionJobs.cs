@@ -220,6 +220,8 @@ namespace New_World_Creation.Tests
                 Assert.Equal((PlayerIndex)pad, Game1.controllingPlayers.returnControllingPlayer[pad]);
             }
             Assert.Equal(4, Game1.players.Select(p => p.outfit).Distinct().Count());
+            // Player 2 wears outfit 1, the knight's: its boots turn about the knight's boot picture.
+            Assert.Equal(1, Game1.players[1].outfit);
 
             for (int pad = 0; pad < 4; pad++)
                 fx.Press(Buttons.X, pad);
@@ -227,6 +229,7 @@ namespace New_World_Creation.Tests
             for (int pad = 0; pad < 4; pad++)
                 while (Game1.players[pad].state == Player.State.paused)
                     fx.Press(Buttons.A, pad);
+            Assert.Same(GameFixture.Field(typeof(Armour), "setCosmeticBoots2"), ((GenericArmour)GameFixture.Field(Game1.players[1], "bootArmour")).appendageTexture);
 
             Assert.Equal(new Rectangle(0, 0, 638, 358), view(0).Bounds);
             Assert.Equal(new Rectangle(642, 0, 638, 358), view(1).Bounds);

@@ -20,13 +20,28 @@ namespace New_World_Creation.Tests
             fx.ReachTitleMenu();
             string folder = Path.Combine(fx.storageRoot, (string)GameFixture.Field(typeof(Storage), "containerName"));
             Directory.CreateDirectory(folder);
+            string first = Path.Combine(folder, Storage.accessWorlds[0]);
             string saved = Path.Combine(folder, Storage.accessWorlds[1]);
-            using (BinaryWriter writer = new BinaryWriter(File.Create(saved)))
-                Game1.gameWorld.saveWorld(writer);
+            foreach (string file in new[] { first, saved })
+                using (BinaryWriter writer = new BinaryWriter(File.Create(file)))
+                    Game1.gameWorld.saveWorld(writer);
 
             fx.Press(Buttons.A);
             fx.FramesUntil(() => fx.TitleState == "worldSelection");
-            Assert.Equal(new[] { "EMPTY", "World 2", "EMPTY", "EMPTY" }, Game1.titleScreen.worldNames);
+            Assert.Equal(new[] { "World 1", "World 2", "EMPTY", "EMPTY" }, Game1.titleScreen.worldNames);
+            Assert.False(Game1.titleScreen.newWorld);
+
+            // With no storage device every slot shows empty, and so starts a new world.
+            fx.Press(Buttons.B);
+            var device = Game1.storage.deviceForAll;
+            Game1.storage.deviceForAll = null;
+            fx.Press(Buttons.A);
+            Assert.Equal(new[] { "EMPTY", "EMPTY", "EMPTY", "EMPTY" }, Game1.titleScreen.worldNames);
+            Assert.True(Game1.titleScreen.newWorld);
+            fx.Press(Buttons.B);
+            Game1.storage.deviceForAll = device;
+            fx.Press(Buttons.A);
+            fx.FramesUntil(() => fx.TitleState == "worldSelection");
             fx.Press(Buttons.DPadUp);
             Assert.Equal(3, Game1.titleScreen.worldSlotSelection);
             fx.Press(Buttons.DPadDown);
@@ -56,7 +71,9 @@ namespace New_World_Creation.Tests
             fx.FramesUntil(() => fx.TitleState == "worldSelection");
             Assert.False(File.Exists(saved));
             Assert.Equal("EMPTY", Game1.titleScreen.worldNames[1]);
+            // The deleted slot is still selected and now empty, though slot 0 holds a world.
             Assert.True(Game1.titleScreen.newWorld);
+            File.Delete(first);
 
             fx.Press(Buttons.A);
             Assert.Equal("gameLobby", fx.TitleState);
@@ -279,6 +296,8 @@ namespace New_World_Creation.Tests
             Assert.Contains(Game1.screenRects.activeScreenArray, s => s.active && s.i == i && s.j == j + 2);
             Assert.DoesNotContain(Game1.screenRects.activeScreenArray, s => s.active && s.j == j - 1);
             fx.FramesUntil(() => Math.Abs(camera.getCameraArea.Center.X - player.boundingRect.Center.X) < 40, 60);
+            // Once the player is still, the camera comes all the way to its goal.
+            fx.FramesUntil(() => camera.getCentre.X == (int)(player.position.X + player.boundingRect.Width / 2 - camera.viewport.Width / 2), 10);
         }
 
         [Fact]
