@@ -559,20 +559,20 @@ namespace New_World_Creation
                 }
             }
 
-            // playerIndex counts only active players, starting at 1. With players 0 and 2 active,
+            // playerPosition counts only active players, starting at 1. With players 0 and 2 active,
             // they get positions 1 and 2 out of 2.
-            int playerIndex = 1;
+            int playerPosition = 1;
 
             for (int camera = 0; camera < cameraArray.Length; camera++)
             {
                 if (players[camera].active)
                 {
-                    cameraArray[camera].setViewportSize(playersActive, playerIndex);
+                    cameraArray[camera].setViewportSize(playersActive, playerPosition);
 
                     // The blur steps are one texel in size. On a 640-wide target, dx = 1/640.
                     SetBlurEffectParameters(camera, 1.0f / (float)cameraArray[camera].renderTarget.Width, 1.0f / (float)cameraArray[camera].renderTarget.Height);
 
-                    playerIndex++;
+                    playerPosition++;
                 }
             }
         }
@@ -634,11 +634,11 @@ namespace New_World_Creation
 
             for (int n = 0; n < numbers.Length; n++)
             {
-                int newNumber = random.Next(0, randomList.Count());
+                int randomIndex = random.Next(0, randomList.Count());
 
-                numbers[n] = randomList[newNumber];
+                numbers[n] = randomList[randomIndex];
 
-                randomList.RemoveAt(newNumber);
+                randomList.RemoveAt(randomIndex);
 
             }
             return numbers;

@@ -849,11 +849,11 @@ namespace New_World_Creation
             //First, check the ambient lighting - update the lighting effect about the player if they have a light strength
             if (lightRadius > 0)
             {
-                int tempKScreen = boundingRect.Center.Y / Game1.screenHeight;
-                int tempLScreen = boundingRect.Center.X / Game1.screenWidth;
-                int tempKBlock = (boundingRect.Center.Y - (Game1.screenHeight * tempKScreen)) / Game1.blockY;
-                int tempLBlock = (boundingRect.Center.X - (Game1.screenWidth * tempLScreen)) / Game1.blockX;
-                screenRects.applyMovingLight(tempKScreen, tempLScreen, tempKBlock, tempLBlock, lightRadius);
+                int tempIScreen = boundingRect.Center.Y / Game1.screenHeight;
+                int tempJScreen = boundingRect.Center.X / Game1.screenWidth;
+                int tempKBlock = (boundingRect.Center.Y - (Game1.screenHeight * tempIScreen)) / Game1.blockY;
+                int tempLBlock = (boundingRect.Center.X - (Game1.screenWidth * tempJScreen)) / Game1.blockX;
+                screenRects.applyMovingLight(tempIScreen, tempJScreen, tempKBlock, tempLBlock, lightRadius);
             }
             //micro - only front blocks (non-transparent) 
             while (blocksDownRef > 0)

@@ -1716,7 +1716,7 @@ namespace New_World_Creation
         /// Chooses the block the player will act on. The action guide rectangle takes priority;
         /// otherwise a search near the player is run for the equipped tool and stick direction.
         /// </summary>
-        public void updateActiveBlock(Player player, GamePadState pad1)
+        public void updateActiveBlock(Player player, GamePadState pad)
         {
             // Cleared every frame; only a successful tool search sets it again.
             player.getActionGuide.autoAim = false;
@@ -1755,7 +1755,7 @@ namespace New_World_Creation
 
                 // A stick pushed more than halfway down or up searches below or above; otherwise
                 // the search runs in the direction the head faces.
-                if (pad1.ThumbSticks.Left.Y < -0.5)
+                if (pad.ThumbSticks.Left.Y < -0.5)
                 {
                     if (type == GenericWeapon.WeaponType.axe)
                     {
@@ -1774,7 +1774,7 @@ namespace New_World_Creation
                         selectBottomBlockMechanic(player, Game1.gameWorld, Game1.particleList);
                     }
                 }
-                else if (pad1.ThumbSticks.Left.Y > 0.5)
+                else if (pad.ThumbSticks.Left.Y > 0.5)
                 {
                     if (type == GenericWeapon.WeaponType.axe)
                     {
@@ -3170,7 +3170,7 @@ namespace New_World_Creation
                         // columns l-2 to l+2 are checked instead, and the first whose rectangle
                         // covers the aimed 40 px tile takes the hit. This covers large items
                         // anchored away from the tile.
-                        Rectangle playerRect = new Rectangle(player.activeBlockRef[1] * 800 + (player.activeBlockRef[3] * 40), player.activeBlockRef[0] * 400 + (player.activeBlockRef[2] * 40), 40, 40);
+                        Rectangle aimedTileRect = new Rectangle(player.activeBlockRef[1] * 800 + (player.activeBlockRef[3] * 40), player.activeBlockRef[0] * 400 + (player.activeBlockRef[2] * 40), 40, 40);
                         for (int g = player.activeBlockRef[2]; g < player.activeBlockRef[2] + 3; g++)
                         {
                             for (int m = player.activeBlockRef[3] - 2; m < player.activeBlockRef[3] + 3; m++)
@@ -3179,7 +3179,7 @@ namespace New_World_Creation
                                 if (j > 0)
                                 {
                                     player.itemCollisionBlock.reallocate(j, player.activeBlockRef[0], player.activeBlockRef[1], g, m);
-                                    if (player.itemCollisionBlock.getRect.Intersects(playerRect))
+                                    if (player.itemCollisionBlock.getRect.Intersects(aimedTileRect))
                                     {
                                         int i = player.activeBlockRef[0];
                                         int n = player.activeBlockRef[1];
@@ -3336,13 +3336,13 @@ namespace New_World_Creation
             }
         }
 
-        void drawFallingTrees(SpriteBatch spriteBatch, int screenIndex)
+        void drawFallingTrees(SpriteBatch spriteBatch, int cameraIndex)
         {
             for (int i = 0; i < fallingTrees.Length; i++)
             {
                 if (fallingTrees[i].active)
                 {
-                    fallingTrees[i].draw(spriteBatch, screenIndex);
+                    fallingTrees[i].draw(spriteBatch, cameraIndex);
                 }
             }
         }

@@ -86,14 +86,14 @@ namespace New_World_Creation
                 // moves up and spawns two.
                 int numberOfDouble = 0;
 
-                int cNew = k;
-                int rNew = l;
+                int kNew = k;
+                int lNew = l;
 
                 int top = Game1.gameWorld.getBlockReference(i, j, k - 1, l, 3);
 
                 if (top == wireRef || (top >= 771 && top <= 774))
                 {
-                    cNew = k - 1;
+                    kNew = k - 1;
                     numberOfDouble++;
                 }
 
@@ -103,7 +103,7 @@ namespace New_World_Creation
                 {
                     if (numberOfDouble == 0)
                     {
-                        cNew = k + 1;
+                        kNew = k + 1;
                     }
                     else
                     {
@@ -119,7 +119,7 @@ namespace New_World_Creation
                 {
                     if (numberOfDouble == 0)
                     {
-                        rNew = l - 1;
+                        lNew = l - 1;
                     }
                     else
                     {
@@ -129,13 +129,13 @@ namespace New_World_Creation
                     numberOfDouble++;
                 }
 
-                int right = Game1.gameWorld.getBlockReference(i, j, k, l + 1, 3); ;
+                int right = Game1.gameWorld.getBlockReference(i, j, k, l + 1, 3);
 
                 if (right == wireRef || (right >= 771 && right <= 774))
                 {
                     if (numberOfDouble == 0)
                     {
-                        rNew = l + 1;
+                        lNew = l + 1;
                     }
                     else
                     {
@@ -145,8 +145,8 @@ namespace New_World_Creation
                     numberOfDouble++;
                 }
 
-                k = cNew;
-                l = rNew;
+                k = kNew;
+                l = lNew;
 
                 // Stepping off a screen edge moves into the next screen: rows wrap by 10, columns
                 // by 20. At the world's outer edge k or l is left out of range.
