@@ -570,7 +570,7 @@ namespace New_World_Creation
                     cameraArray[camera].setViewportSize(playersActive, playerPosition);
 
                     // The blur steps are one texel in size. On a 640-wide target, dx = 1/640.
-                    SetBlurEffectParameters(camera, 1.0f / (float)cameraArray[camera].renderTarget.Width, 1.0f / (float)cameraArray[camera].renderTarget.Height);
+                    SetBlurEffectParameters(camera, 1.0f / cameraArray[camera].renderTarget.Width, 1.0f / cameraArray[camera].renderTarget.Height);
 
                     playerPosition++;
                 }

@@ -145,14 +145,14 @@ namespace New_World_Creation
                 playerSlotVects[i].X = (Game1.graphics.GraphicsDevice.Viewport.Width * 0.25f) - (playerSlotVects[i].X / 2);
                 // Y = H/2 + h*(i - n/2). For n=5, h=30 and H=720, the rows land at 285, 315, 345,
                 // 375 and 405, one line apart with the header 2.5 lines above centre.
-                playerSlotVects[i].Y = (Game1.graphics.GraphicsDevice.Viewport.Height * 0.5f) - (playerSlotVects[i].Y * -((float)i - ((float)playerSlotVects.Length / 2)));
+                playerSlotVects[i].Y = (Game1.graphics.GraphicsDevice.Viewport.Height * 0.5f) - (playerSlotVects[i].Y * -(i - ((float)playerSlotVects.Length / 2)));
             }
 
             for (int i = 0; i < playerStatusVects.Length; i++)
             {
                 playerStatusVects[i] = Game1.font.MeasureString(playerStatus[i]);
                 playerStatusVects[i].X = (Game1.graphics.GraphicsDevice.Viewport.Width * 0.75f) - (playerStatusVects[i].X / 2);
-                playerStatusVects[i].Y = (Game1.graphics.GraphicsDevice.Viewport.Height * 0.5f) - (playerStatusVects[i].Y * -((float)i - ((float)playerStatusVects.Length / 2)));
+                playerStatusVects[i].Y = (Game1.graphics.GraphicsDevice.Viewport.Height * 0.5f) - (playerStatusVects[i].Y * -(i - ((float)playerStatusVects.Length / 2)));
             }
         }
 

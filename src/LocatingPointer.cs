@@ -43,8 +43,8 @@ namespace New_World_Creation
 
             // This puts the pointer on an ellipse at 40% of the viewport size from centre. A width
             // of 640 keeps X between 64 and 576.
-            position.X *= ((float)Game1.cameraArray[viewerIndex].viewport.Width * .80f / 2f);
-            position.Y *= ((float)Game1.cameraArray[viewerIndex].viewport.Height * .80f / 2f);
+            position.X *= (Game1.cameraArray[viewerIndex].viewport.Width * .80f / 2f);
+            position.Y *= (Game1.cameraArray[viewerIndex].viewport.Height * .80f / 2f);
 
             position.X += (Game1.cameraArray[viewerIndex].viewport.Width / 2);
             position.Y += (Game1.cameraArray[viewerIndex].viewport.Height / 2);

@@ -3014,7 +3014,7 @@ namespace New_World_Creation
                 }
                 else if (placingItemRight.getReference != 0)
                 {
-                    placingItemRight.drawCarriedItem(spriteBatch, placingItemRightVect, Game1.shadowColor, rearArmRotation + ((int)headFlip == 0 ? 1.57079633f : -1.57079633f), headFlip);
+                    placingItemRight.drawCarriedItem(spriteBatch, placingItemRightVect, Game1.shadowColor, rearArmRotation + (headFlip == 0 ? 1.57079633f : -1.57079633f), headFlip);
                 }
             }
             else
@@ -3025,7 +3025,7 @@ namespace New_World_Creation
                 }
                 else if (placingItemLeft.getReference != 0)
                 {
-                    placingItemLeft.drawCarriedItem(spriteBatch, placingItemLeftVect, Game1.shadowColor, rearArmRotation + ((int)headFlip == 0 ? 1.57079633f : -1.57079633f), headFlip);
+                    placingItemLeft.drawCarriedItem(spriteBatch, placingItemLeftVect, Game1.shadowColor, rearArmRotation + (headFlip == 0 ? 1.57079633f : -1.57079633f), headFlip);
                 }
             }
 
@@ -3090,7 +3090,7 @@ namespace New_World_Creation
                 }
                 else if (placingItemLeft.getReference != 0)
                 {
-                    placingItemLeft.drawCarriedItem(spriteBatch, placingItemLeftVect, Color.White, armRotation + ((int)headFlip == 0 ? 1.57079633f : -1.57079633f), headFlip);
+                    placingItemLeft.drawCarriedItem(spriteBatch, placingItemLeftVect, Color.White, armRotation + (headFlip == 0 ? 1.57079633f : -1.57079633f), headFlip);
                 }
             }
             else
@@ -3101,7 +3101,7 @@ namespace New_World_Creation
                 }
                 else if (placingItemRight.getReference != 0)
                 {
-                    placingItemRight.drawCarriedItem(spriteBatch, placingItemRightVect, Color.White, armRotation + ((int)headFlip == 0 ? 1.57079633f : -1.57079633f), headFlip);
+                    placingItemRight.drawCarriedItem(spriteBatch, placingItemRightVect, Color.White, armRotation + (headFlip == 0 ? 1.57079633f : -1.57079633f), headFlip);
                 }
             }
 
