@@ -1046,7 +1046,6 @@ namespace New_World_Creation
                         lCoordinate = 0;
                     }
                     itemCollisionBlock.reallocate(world.getBlockReference(iCoordinate, jCoordinate, kCoordinate, lCoordinate, 1), iCoordinate, jCoordinate, kCoordinate, lCoordinate);
-                    int blockCollisionType = world.getFrontBlockCollisionType(iCoordinate, jCoordinate, kCoordinate, lCoordinate);
                     if (itemCollisionBlock.type == ItemBlock.BlockType.platform || itemCollisionBlock.type == ItemBlock.BlockType.solid)
                     {
                         tempRect = itemCollisionBlock.getRect;
@@ -1668,7 +1667,6 @@ namespace New_World_Creation
                 hypotenuse = torsoArmour.appendageTexture.Height;
                 if (headFlip == SpriteEffects.None)
                 {                    
-                    float rotation = armRotation + 1.57079633f;
                     hypotenuse = (-torsoArmour.appendageTexture.Height + 6);
                     Vector2 bufferedSetOffset = new Vector2((float)Math.Cos(armRotation) * hypotenuse, (float)Math.Sin(armRotation) * hypotenuse);
                     placingItemLeftVect.X = armVect.X + bufferedSetOffset.Y - 40 + (baseTorso.appendageTexture.Width / 2);
@@ -1677,7 +1675,6 @@ namespace New_World_Creation
                 }
                 else
                 {
-                    float rotation = rearArmRotation - 1.57079633f;
                     hypotenuse = (-torsoArmour.appendageTexture.Height + 6);
                     Vector2 bufferedSetOffset = new Vector2((float)Math.Cos(rearArmRotation) * hypotenuse, (float)Math.Sin(rearArmRotation) * hypotenuse);
                     placingItemLeftVect.X = rearArmVect.X + bufferedSetOffset.Y - 40 + (baseTorso.appendageTexture.Width / 2);
@@ -1694,7 +1691,6 @@ namespace New_World_Creation
                 hypotenuse = torsoArmour.appendageTexture.Height;
                 if (headFlip == SpriteEffects.None)
                 {
-                    float rotation = rearArmRotation + 1.57079633f;
                     hypotenuse = (-torsoArmour.appendageTexture.Height + 6);
                     Vector2 bufferedSetOffset = new Vector2((float)Math.Cos(rearArmRotation) * hypotenuse, (float)Math.Sin(rearArmRotation) * hypotenuse);
                     placingItemRightVect.X = rearArmVect.X + bufferedSetOffset.Y - 40 + (baseTorso.appendageTexture.Width / 2);
@@ -1703,7 +1699,6 @@ namespace New_World_Creation
                 }
                 else
                 {
-                    float rotation = armRotation - 1.57079633f;
                     hypotenuse = (-torsoArmour.appendageTexture.Height + 6);
                     Vector2 bufferedSetOffset = new Vector2((float)Math.Cos(armRotation) * hypotenuse, (float)Math.Sin(armRotation) * hypotenuse);
                     placingItemRightVect.X = armVect.X + bufferedSetOffset.Y - 40 + (baseTorso.appendageTexture.Width / 2);
@@ -1719,7 +1714,6 @@ namespace New_World_Creation
                 hypotenuse = torsoArmour.appendageTexture.Height;
                 if (headFlip == SpriteEffects.None)
                 {
-                    float rotation = armRotation + 1.57079633f;
                     hypotenuse = (-torsoArmour.appendageTexture.Height + 6);
                     Vector2 bufferedSetOffset = new Vector2((float)Math.Cos(armRotation) * hypotenuse, (float)Math.Sin(armRotation) * hypotenuse);
                     placingItemLeftVect.X = armVect.X + bufferedSetOffset.Y - 40 + (baseTorso.appendageTexture.Width / 2);
@@ -1728,7 +1722,6 @@ namespace New_World_Creation
                 }
                 else
                 {
-                    float rotation = rearArmRotation - 1.57079633f;
                     hypotenuse = (-torsoArmour.appendageTexture.Height + 6);
                     Vector2 bufferedSetOffset = new Vector2((float)Math.Cos(rearArmRotation) * hypotenuse, (float)Math.Sin(rearArmRotation) * hypotenuse);
                     placingItemLeftVect.X = rearArmVect.X + bufferedSetOffset.Y - 40 + (baseTorso.appendageTexture.Width / 2);
@@ -1741,7 +1734,6 @@ namespace New_World_Creation
                 hypotenuse = torsoArmour.appendageTexture.Height;
                 if (headFlip == SpriteEffects.None)
                 {
-                    float rotation = rearArmRotation + 1.57079633f;
                     hypotenuse = (-torsoArmour.appendageTexture.Height + 6);
                     Vector2 bufferedSetOffset = new Vector2((float)Math.Cos(rearArmRotation) * hypotenuse, (float)Math.Sin(rearArmRotation) * hypotenuse);
                     placingItemRightVect.X = rearArmVect.X + bufferedSetOffset.Y - 40 + (baseTorso.appendageTexture.Width / 2);
@@ -1750,7 +1742,6 @@ namespace New_World_Creation
                 }
                 else
                 {
-                    float rotation = armRotation - 1.57079633f;
                     hypotenuse = (-torsoArmour.appendageTexture.Height + 6);
                     Vector2 bufferedSetOffset = new Vector2((float)Math.Cos(armRotation) * hypotenuse, (float)Math.Sin(armRotation) * hypotenuse);
                     placingItemRightVect.X = armVect.X + bufferedSetOffset.Y - 40 + (baseTorso.appendageTexture.Width / 2);

@@ -958,22 +958,6 @@ namespace New_World_Creation
                 parallax2X1Y[i].Y = parallax1X1Y[i].Y;
                 parallax3X1Y[i].Y = parallax1X1Y[i].Y;
 
-                // Converts player position to a world screen index (400 px high, 800 px wide),
-                // offset two screens sideways and clamped into the world grid. The resulting
-                // currentRef is not read below.
-                int currentI = (int)(Game1.players[i].position.Y / 400f);
-                int currentJ = (int)(Game1.players[i].position.X / 800f) + 2;
-                if (currentI >= Game1.screensHigh)
-                    currentI = Game1.screensHigh - 1;
-                else if (currentI < 0)
-                    currentI = 0;
-                if (currentJ >= Game1.screensWide)
-                    currentJ = Game1.screensWide - 1;
-                else if (currentJ < 0)
-                    currentJ = 0;
-
-                int currentRef = Game1.gameWorld.worldScreens[currentI, currentJ].screenRef;
-
                 // Passing false measures from below the view because this row is re-entering at
                 // the bottom.
                 int screenNo = layer1ScreensFromGround(i, false);
@@ -1019,19 +1003,6 @@ namespace New_World_Creation
                 parallax2X1Y[i].Y = parallax1X1Y[i].Y;
                 parallax3X1Y[i].Y = parallax1X1Y[i].Y;
 
-                int currentI = (int)(Game1.players[i].position.Y / 400f);
-                int currentJ = (int)(Game1.players[i].position.X / 800f) - 2;
-                if (currentI >= Game1.screensHigh)
-                    currentI = Game1.screensHigh - 1;
-                else if (currentI < 0)
-                    currentI = 0;
-                if (currentJ >= Game1.screensWide)
-                    currentJ = Game1.screensWide-1;
-                else if (currentJ < 0)
-                    currentJ = 0;
-
-                int currentRef = Game1.gameWorld.worldScreens[currentI, currentJ].screenRef;
-
                 // true measures from the view's top edge, where this row now sits.
                 int screenNo = layer1ScreensFromGround(i, true);
 
@@ -1076,19 +1047,6 @@ namespace New_World_Creation
                 parallax2X2Y[i].Y = parallax1X2Y[i].Y;
                 parallax3X2Y[i].Y = parallax1X2Y[i].Y;
 
-                int currentI = (int)(Game1.players[i].position.Y / 400f);
-                int currentJ = (int)(Game1.players[i].position.X / 800f) + 2;
-                if (currentI >= Game1.screensHigh)
-                    currentI = Game1.screensHigh - 1;
-                else if (currentI < 0)
-                    currentI = 0;
-                if (currentJ >= Game1.screensWide)
-                    currentJ = Game1.screensWide - 1;
-                else if (currentJ < 0)
-                    currentJ = 0;
-
-                int currentRef = Game1.gameWorld.worldScreens[currentI, currentJ].screenRef;
-
                 int screenNo = layer1ScreensFromGround(i, false);
 
 
@@ -1129,19 +1087,6 @@ namespace New_World_Creation
                 parallax1X2Y[i].Y = parallax1X1Y[i].Y - parrallaxReferenceTexture.Height;
                 parallax2X2Y[i].Y = parallax1X2Y[i].Y;
                 parallax3X2Y[i].Y = parallax1X2Y[i].Y;
-
-                int currentI = (int)(Game1.players[i].position.Y / 400f);
-                int currentJ = (int)(Game1.players[i].position.X / 800f) - 2;
-                if (currentI >= Game1.screensHigh)
-                    currentI = Game1.screensHigh - 1;
-                else if (currentI < 0)
-                    currentI = 0;
-                if (currentJ >= Game1.screensWide)
-                    currentJ = Game1.screensWide - 1;
-                else if (currentJ < 0)
-                    currentJ = 0;
-
-                int currentRef = Game1.gameWorld.worldScreens[currentI, currentJ].screenRef;
 
                 int screenNo = layer1ScreensFromGround(i, true);
 
@@ -1221,19 +1166,6 @@ namespace New_World_Creation
                 layer2Parallax2X1Y[i].Y = layer2Parallax1X1Y[i].Y;
                 layer2Parallax3X1Y[i].Y = layer2Parallax1X1Y[i].Y;
 
-                int currentI = (int)(Game1.players[i].position.Y / 400f);
-                int currentJ = (int)(Game1.players[i].position.X / 800f) + 2;
-                if (currentI >= Game1.screensHigh)
-                    currentI = Game1.screensHigh - 1;
-                else if (currentI < 0)
-                    currentI = 0;
-                if (currentJ >= Game1.screensWide)
-                    currentJ = Game1.screensWide - 1;
-                else if (currentJ < 0)
-                    currentJ = 0;
-
-                int currentRef = Game1.gameWorld.worldScreens[currentI, currentJ].screenRef;
-
                 int screenNo = layer2ScreensFromGround(i, false);
 
                 if (screenNo < 0)
@@ -1260,19 +1192,6 @@ namespace New_World_Creation
                 layer2Parallax1X1Y[i].Y = layer2Parallax1X2Y[i].Y - parrallaxReferenceTexture.Height;
                 layer2Parallax2X1Y[i].Y = layer2Parallax1X1Y[i].Y;
                 layer2Parallax3X1Y[i].Y = layer2Parallax1X1Y[i].Y;
-
-                int currentI = (int)(Game1.players[i].position.Y / 400f);
-                int currentJ = (int)(Game1.players[i].position.X / 800f) - 2;
-                if (currentI >= Game1.screensHigh)
-                    currentI = Game1.screensHigh - 1;
-                else if (currentI < 0)
-                    currentI = 0;
-                if (currentJ >= Game1.screensWide)
-                    currentJ = Game1.screensWide - 1;
-                else if (currentJ < 0)
-                    currentJ = 0;
-
-                int currentRef = Game1.gameWorld.worldScreens[currentI, currentJ].screenRef;
 
                 int screenNo = layer2ScreensFromGround(i, true);
 
@@ -1303,19 +1222,6 @@ namespace New_World_Creation
                 layer2Parallax2X2Y[i].Y = layer2Parallax1X2Y[i].Y;
                 layer2Parallax3X2Y[i].Y = layer2Parallax1X2Y[i].Y;
 
-                int currentI = (int)(Game1.players[i].position.Y / 400f);
-                int currentJ = (int)(Game1.players[i].position.X / 800f) + 2;
-                if (currentI >= Game1.screensHigh)
-                    currentI = Game1.screensHigh - 1;
-                else if (currentI < 0)
-                    currentI = 0;
-                if (currentJ >= Game1.screensWide)
-                    currentJ = Game1.screensWide - 1;
-                else if (currentJ < 0)
-                    currentJ = 0;
-
-                int currentRef = Game1.gameWorld.worldScreens[currentI, currentJ].screenRef;
-
                 int screenNo = layer2ScreensFromGround(i, false);
 
 
@@ -1343,19 +1249,6 @@ namespace New_World_Creation
                 layer2Parallax1X2Y[i].Y = layer2Parallax1X1Y[i].Y - parrallaxReferenceTexture.Height;
                 layer2Parallax2X2Y[i].Y = layer2Parallax1X2Y[i].Y;
                 layer2Parallax3X2Y[i].Y = layer2Parallax1X2Y[i].Y;
-
-                int currentI = (int)(Game1.players[i].position.Y / 400f);
-                int currentJ = (int)(Game1.players[i].position.X / 800f) - 2;
-                if (currentI >= Game1.screensHigh)
-                    currentI = Game1.screensHigh - 1;
-                else if (currentI < 0)
-                    currentI = 0;
-                if (currentJ >= Game1.screensWide)
-                    currentJ = Game1.screensWide - 1;
-                else if (currentJ < 0)
-                    currentJ = 0;
-
-                int currentRef = Game1.gameWorld.worldScreens[currentI, currentJ].screenRef;
 
                 int screenNo = layer2ScreensFromGround(i, true);
 

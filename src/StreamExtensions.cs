@@ -10,8 +10,7 @@ namespace New_World_Creation
         /// </summary>
         public static void CopyTo(this Stream input, Stream output)
         {
-            int length = 16384;
-            byte[] buffer = new byte[length];
+            byte[] buffer = new byte[16384];
             int read;
 
             while ((read = input.Read(buffer, 0, buffer.Length)) > 0)
