@@ -15,19 +15,19 @@ namespace New_World_Creation
         public bool active;
         public Rectangle screenRect;
         // hitBlock relies on these being exactly 10 x 20: row 10 must throw.
-        public Rectangle[,] screenBlockRects = new Rectangle[10, 20];
-        public FrontBlock[,] foregroundBlocks = new FrontBlock[10, 20];
-        public ItemBlock[,] itemLayerBlocks = new ItemBlock[10, 20];
-        public BackgroundBlock[,] backgroundBlocks = new BackgroundBlock[10, 20];
-        public MechanicBlock[,] mechanicBlocks = new MechanicBlock[10, 20];
+        public Rectangle[,] screenBlockRects = new Rectangle[Game1.blocksHigh, Game1.blocksWide];
+        public FrontBlock[,] foregroundBlocks = new FrontBlock[Game1.blocksHigh, Game1.blocksWide];
+        public ItemBlock[,] itemLayerBlocks = new ItemBlock[Game1.blocksHigh, Game1.blocksWide];
+        public BackgroundBlock[,] backgroundBlocks = new BackgroundBlock[Game1.blocksHigh, Game1.blocksWide];
+        public MechanicBlock[,] mechanicBlocks = new MechanicBlock[Game1.blocksHigh, Game1.blocksWide];
 
         /// <summary>
         /// Light per tile, 0 (dark) to 1 (fully lit). Ambient is sunlight, static comes from lit
         /// items and moving from lamps players carry.
         /// </summary>
-        float[,] ambientLight = new float[10, 20];
-        float[,] staticLight = new float[10, 20];
-        float[,] movingLight = new float[10, 20];
+        float[,] ambientLight = new float[Game1.blocksHigh, Game1.blocksWide];
+        float[,] staticLight = new float[Game1.blocksHigh, Game1.blocksWide];
+        float[,] movingLight = new float[Game1.blocksHigh, Game1.blocksWide];
 
         /// <summary>
         /// Reach in tiles of a lit item's glow.
@@ -52,9 +52,9 @@ namespace New_World_Creation
         public ActiveScreen()
         {
             active = false;
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     foregroundBlocks[k, l] = new FrontBlock();
                     itemLayerBlocks[k, l] = new ItemBlock();
@@ -85,9 +85,9 @@ namespace New_World_Creation
             screenRect = new Rectangle(j * Game1.screenWidth, i * Game1.screenHeight, Game1.screenWidth, Game1.screenHeight);
 
             World world = Game1.gameWorld;
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     screenBlockRects[k, l] = new Rectangle(screenRect.X + l * Game1.blockWidthHeight, screenRect.Y + k * Game1.blockWidthHeight, Game1.blockWidthHeight, Game1.blockWidthHeight);
                     foregroundBlocks[k, l].reallocate(world.getBlockReference(i, j, k, l, 0), i, j, k, l);
@@ -163,16 +163,16 @@ namespace New_World_Creation
             {
                 for (int l = -2; l < 22; l++)
                 {
-                    int screenI = i + (k < 0 ? -1 : (k > 9 ? 1 : 0));
-                    int screenJ = j + (l < 0 ? -1 : (l > 19 ? 1 : 0));
+                    int screenI = i + (k < 0 ? -1 : (k > Game1.blocksHigh - 1 ? 1 : 0));
+                    int screenJ = j + (l < 0 ? -1 : (l > Game1.blocksWide - 1 ? 1 : 0));
                     int screenRef = world.getScreenRef(screenI, screenJ);
                     source[k + 2, l + 2] = (screenRef == ID.skyScreen || screenRef == ID.seaScreen || screenRef == ID.forestScreen) && !isOpaque(world.getBlockReference(i, j, k, l, 0));
                 }
             }
 
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     float light = 0;
                     for (int dk = -2; dk <= 2; dk++)
@@ -201,9 +201,9 @@ namespace New_World_Creation
         /// </summary>
         public void updateStaticLighting()
         {
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     if (itemLayerBlocks[k, l].illuminated)
                     {
@@ -243,8 +243,8 @@ namespace New_World_Creation
                 if (pool[n] == this || pool[n].active)
                 {
                     // The centre in the other screen's tile coordinates.
-                    int centreK = k + (i - pool[n].i) * 10;
-                    int centreL = l + (j - pool[n].j) * 20;
+                    int centreK = k + (i - pool[n].i) * Game1.blocksHigh;
+                    int centreL = l + (j - pool[n].j) * Game1.blocksWide;
                     addLightCircle(moving ? pool[n].movingLight : pool[n].staticLight, centreK, centreL, radius);
                 }
             }
@@ -256,8 +256,8 @@ namespace New_World_Creation
         /// </summary>
         static void addLightCircle(float[,] map, int centreK, int centreL, int radius)
         {
-            int kStart = Math.Max(0, centreK - radius), kEnd = Math.Min(9, centreK + radius);
-            int lStart = Math.Max(0, centreL - radius), lEnd = Math.Min(19, centreL + radius);
+            int kStart = Math.Max(0, centreK - radius), kEnd = Math.Min(Game1.blocksHigh - 1, centreK + radius);
+            int lStart = Math.Max(0, centreL - radius), lEnd = Math.Min(Game1.blocksWide - 1, centreL + radius);
             for (int k = kStart; k <= kEnd; k++)
             {
                 for (int l = lStart; l <= lEnd; l++)
@@ -275,9 +275,9 @@ namespace New_World_Creation
         public void drawBackgroundLayer(SpriteBatch spriteBatch, ScreenManager screenManager, World world, int cameraIndex)
         {
             Rectangle cameraArea = Game1.cameraArray[cameraIndex].getCameraArea;
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     if (backgroundBlocks[k, l].reference > 0 && screenBlockRects[k, l].Intersects(cameraArea))
                     {
@@ -294,9 +294,9 @@ namespace New_World_Creation
         public void drawItemLayer(SpriteBatch spriteBatch, ScreenManager screenManager, World world, int cameraIndex)
         {
             Rectangle cameraArea = Game1.cameraArray[cameraIndex].getCameraArea;
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     if (itemLayerBlocks[k, l].reference > 0)
                     {
@@ -315,9 +315,9 @@ namespace New_World_Creation
             drawItemLayer(spriteBatch, screenManager, world, cameraIndex);
 
             Rectangle cameraArea = Game1.cameraArray[cameraIndex].getCameraArea;
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     int reference = itemLayerBlocks[k, l].reference;
                     if ((reference == ID.transporter || (reference >= ID.set1LightOn && reference <= ID.set4SwitchOff)) && screenBlockRects[k, l].Intersects(cameraArea))
@@ -349,9 +349,9 @@ namespace New_World_Creation
         void drawFront(SpriteBatch spriteBatch, int cameraIndex, bool liquid)
         {
             Rectangle cameraArea = Game1.cameraArray[cameraIndex].getCameraArea;
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     if (foregroundBlocks[k, l].reference > 0 && (foregroundBlocks[k, l].type == FrontBlock.BlockType.liquid) == liquid && screenBlockRects[k, l].Intersects(cameraArea))
                     {
@@ -364,9 +364,9 @@ namespace New_World_Creation
         public void drawMechanicLayer(SpriteBatch spriteBatch, ScreenManager screenManager, World world, int cameraIndex)
         {
             Rectangle cameraArea = Game1.cameraArray[cameraIndex].getCameraArea;
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     if (mechanicBlocks[k, l].reference > 0 && screenBlockRects[k, l].Intersects(cameraArea))
                     {
@@ -396,9 +396,9 @@ namespace New_World_Creation
         void drawDarkness(int cameraIndex, bool moving)
         {
             Rectangle cameraArea = Game1.cameraArray[cameraIndex].getCameraArea;
-            for (int k = 0; k < 10; k++)
+            for (int k = 0; k < Game1.blocksHigh; k++)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     if (screenBlockRects[k, l].Intersects(cameraArea))
                     {

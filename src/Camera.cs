@@ -155,8 +155,8 @@ namespace New_World_Creation
             // World is screensWide screens of 20 tiles by 40 px and screensHigh of 10 tiles, less
             // the visible area; e.g. 2 screens wide at 1280 px and scale 1 gives 1600 - 1280 =
             // 320.
-            maxPos.X = (Game1.screensWide * 20 * 40) - viewport.Width / scale;
-            maxPos.Y = (Game1.screensHigh * 10 * 40) - viewport.Height / scale;
+            maxPos.X = (Game1.screensWide * Game1.screenWidth) - viewport.Width / scale;
+            maxPos.Y = (Game1.screensHigh * Game1.screenHeight) - viewport.Height / scale;
         }
 
         //sets the viewport size depending on how many players are playing
@@ -260,8 +260,8 @@ namespace New_World_Creation
                     scale = desiredScale;
                 }
 
-                maxPos.X = (Game1.screensWide * 20 * 40) - viewport.Width / scale;
-                maxPos.Y = (Game1.screensHigh * 10 * 40) - viewport.Height / scale;
+                maxPos.X = (Game1.screensWide * Game1.screenWidth) - viewport.Width / scale;
+                maxPos.Y = (Game1.screensHigh * Game1.screenHeight) - viewport.Height / scale;
 
                 cameraArea.Width = (int)(viewport.Width / scale);
                 cameraArea.Height = (int)(viewport.Height / scale);
@@ -280,8 +280,8 @@ namespace New_World_Creation
 
             // Uses the current scale, not the goal, so updateScale must refresh these bounds as
             // the zoom moves.
-            maxPos.X = (Game1.screensWide * 20 * 40) - viewport.Width / scale;
-            maxPos.Y = (Game1.screensHigh * 10 * 40) - viewport.Height / scale;
+            maxPos.X = (Game1.screensWide * Game1.screenWidth) - viewport.Width / scale;
+            maxPos.Y = (Game1.screensHigh * Game1.screenHeight) - viewport.Height / scale;
 
             cameraArea.Width = (int)(viewport.Width / scale);
             cameraArea.Height = (int)(viewport.Height / scale);
@@ -296,8 +296,8 @@ namespace New_World_Creation
                 scale = 1.0f;
             }
 
-            maxPos.X = (Game1.screensWide * 20 * 40) - viewport.Width / scale;
-            maxPos.Y = (Game1.screensHigh * 10 * 40) - viewport.Height / scale;
+            maxPos.X = (Game1.screensWide * Game1.screenWidth) - viewport.Width / scale;
+            maxPos.Y = (Game1.screensHigh * Game1.screenHeight) - viewport.Height / scale;
 
             cameraArea.Width = (int)(viewport.Width / scale);
             cameraArea.Height = (int)(viewport.Height / scale);

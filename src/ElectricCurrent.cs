@@ -14,7 +14,7 @@ namespace New_World_Creation
             currentWireRef = Game1.gameWorld.getBlockReference(i, j, k, l, 3);
 
             // Only its own wire type or a directional wire (771-774) carries the current.
-            if (currentWireRef != wireRef && (currentWireRef < 771 | currentWireRef > 774))
+            if (currentWireRef != wireRef && (currentWireRef < ID.upChannel | currentWireRef > ID.rightChannel))
             {
                 active = false;
                 return;

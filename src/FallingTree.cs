@@ -56,7 +56,7 @@ namespace New_World_Creation
         {
             this.playerIndex = playerIndex;
             segments.Clear();
-            pivot = new Vector2(800 * j + 40 * l + 20, 400 * i + 40 * k + 40);
+            pivot = new Vector2(Game1.screenWidth * j + Game1.blockX * l + 20, Game1.screenHeight * i + Game1.blockY * k + Game1.blockY);
 
             // World carries a row above 0 into the screen above.
             for (int row = k; ; row--)
@@ -82,7 +82,7 @@ namespace New_World_Creation
                     break;
             }
 
-            height = (segments.Count + 1) * 40 + (capTexture != null ? capTexture.Height : 0);
+            height = (segments.Count + 1) * Game1.blockY + (capTexture != null ? capTexture.Height : 0);
             angle = 0;
             angularSpeed = 0;
             direction = Game1.players[playerIndex].boundingRect.Center.X < pivot.X ? 1 : -1;
@@ -93,7 +93,7 @@ namespace New_World_Creation
         {
             Segment segment;
             segment.reference = reference;
-            segment.offset = new Vector2(40 * column, -40 * rowsUp);
+            segment.offset = new Vector2(Game1.blockX * column, -Game1.blockY * rowsUp);
             segments.Add(segment);
         }
 

@@ -59,15 +59,15 @@ namespace New_World_Creation
         {
             if (id >= ID.water1 && id <= ID.water10)
                 return BlockType.liquid;
-            if ((id >= 11 && id <= 20) || (id >= 80 && id <= 89))
+            if ((id >= ID.earth && id <= ID.set4RoofFront) || (id >= ID.set1WindowFront && id <= ID.turquiseGlassFront))
                 return BlockType.solid;
-            if (id >= 100 && id <= 107)
+            if (id >= ID.woodBrickPlatform && id <= ID.set4Shelf)
                 return BlockType.platform;
-            if ((id >= 108 && id <= 110) || (id >= 150 && id <= 161))
+            if ((id >= ID.set2StairsLeft && id <= ID.set4StairsLeft) || (id >= ID.set1LeftSlope && id <= ID.turquiseGlassLeftSlope))
                 return BlockType.leftSlope;
-            if ((id >= 111 && id <= 113) || (id >= 200 && id <= 211))
+            if ((id >= ID.set2StairsRight && id <= ID.set4StairsRight) || (id >= ID.set1RightSlope && id <= ID.turquiseGlassRightSlope))
                 return BlockType.rightSlope;
-            if (id >= 212 && id <= 214)
+            if (id >= ID.set2Banister && id <= ID.set4Banister)
                 return BlockType.passThrough;
             return BlockType.none;
         }

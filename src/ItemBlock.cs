@@ -280,7 +280,7 @@ namespace New_World_Creation
             interactableItem = interactable;
             source = new Rectangle((reference - first) * width, 0, width, height);
             // One hit per cell covered, up to three with a tool of strength 1.
-            int cells = ((width + 39) / 40) * ((height + 39) / 40);
+            int cells = ((width + Game1.blockWidthHeight - 1) / Game1.blockWidthHeight) * ((height + Game1.blockWidthHeight - 1) / Game1.blockWidthHeight);
             hitPoints = cells <= 1 ? 1 : cells <= 3 ? 2 : 3;
         }
 
@@ -372,7 +372,7 @@ namespace New_World_Creation
                     change(togglePair(ID.set1SwitchOn));
                     // A switch on a wire sends a current along it.
                     int wire = Game1.gameWorld.getBlockReference(i, j, k, l, 3);
-                    if (wire == 769 || wire == 770)
+                    if (wire == ID.redWire || wire == ID.redWire2)
                     {
                         Game1.screenRects.newCurrent(i, j, k, l, wire);
                     }

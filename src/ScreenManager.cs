@@ -415,9 +415,9 @@ namespace New_World_Creation
                 {
                     // Rows are scanned bottom to top so water falls at most one row per pass,
                     // instead of falling the whole column in one pass.
-                    for (int k = 9; k >= 0; k--)
+                    for (int k = Game1.blocksHigh - 1; k >= 0; k--)
                     {
-                        for (int j = 0; j < 20; j++)
+                        for (int j = 0; j < Game1.blocksWide; j++)
                         {
                             bool change = false;
                             if (activeScreenArray[i].foregroundBlocks[k, j].type == FrontBlock.BlockType.liquid)
@@ -561,25 +561,25 @@ namespace New_World_Creation
         {
             if (k < 0 && i > 0)
             {
-                k += 10;
+                k += Game1.blocksHigh;
                 i--;
             }
-            else if (k >= 10 && i < Game1.screensHigh - 1)
+            else if (k >= Game1.blocksHigh && i < Game1.screensHigh - 1)
             {
-                k -= 10;
+                k -= Game1.blocksHigh;
                 i++;
             }
             if (l < 0 && j > 0)
             {
-                l += 20;
+                l += Game1.blocksWide;
                 j--;
             }
-            else if (l >= 20 && j < Game1.screensWide - 1)
+            else if (l >= Game1.blocksWide && j < Game1.screensWide - 1)
             {
-                l -= 20;
+                l -= Game1.blocksWide;
                 j++;
             }
-            if (l >= 20 || k >= 10 || l < 0 || k < 0)
+            if (l >= Game1.blocksWide || k >= Game1.blocksHigh || l < 0 || k < 0)
             {
                 return;
             }
@@ -1339,14 +1339,14 @@ namespace New_World_Creation
             {
                 if (player[j].active)
                 {
-                    int currentI = (Game1.cameraArray[j].getCameraArea.Center.Y) / 400;
+                    int currentI = (Game1.cameraArray[j].getCameraArea.Center.Y) / Game1.screenHeight;
                     // An out-of-world camera returns from the whole method, so players later in
                     // the array are not relocated that frame and no reorganisation runs.
                     if (currentI < 0 || currentI >= Game1.screensHigh)
                     {
                         return;
                     }
-                    int currentJ = (Game1.cameraArray[j].getCameraArea.Center.X) / 800;
+                    int currentJ = (Game1.cameraArray[j].getCameraArea.Center.X) / Game1.screenWidth;
                     if (currentJ < 0 || currentJ >= Game1.screensWide)
                     {
                         return;
@@ -1503,14 +1503,14 @@ namespace New_World_Creation
             {
                 if (Game1.players[i].active)
                 {
-                    int currentI = (int)(Game1.cameraArray[i].getCentre.Y / 400f);
+                    int currentI = (int)(Game1.cameraArray[i].getCentre.Y / Game1.screenHeight);
                     if (currentI < 0 || currentI >= Game1.screensHigh)
                     {
                         // An out-of-world camera aborts the whole setup, leaving the pool as it
                         // was.
                         return;
                     }
-                    int currentJ = (int)(Game1.cameraArray[i].getCentre.X / 800f);
+                    int currentJ = (int)(Game1.cameraArray[i].getCentre.X / Game1.screenWidth);
                     if (currentJ < 0 || currentJ >= Game1.screensWide)
                     {
                         return;
@@ -1618,8 +1618,8 @@ namespace New_World_Creation
             {
                 // World screen row and column of the guide's centre. Its tile within the screen is
                 // found next, using 40 px tiles.
-                player.activeBlockRef[0] = player.getActionGuide.getActionGuideRect.Center.Y / 400;
-                player.activeBlockRef[1] = player.getActionGuide.getActionGuideRect.Center.X / 800;
+                player.activeBlockRef[0] = player.getActionGuide.getActionGuideRect.Center.Y / Game1.screenHeight;
+                player.activeBlockRef[1] = player.getActionGuide.getActionGuideRect.Center.X / Game1.screenWidth;
 
                 for (int i = 0; i < activeScreenArray.Count(); i++)
                 {
@@ -1627,12 +1627,12 @@ namespace New_World_Creation
                     {
                         if (player.activeBlockRef[1] == activeScreenArray[i].j)
                         {
-                            player.activeBlockRef[2] = Math.Abs(activeScreenArray[i].screenRect.Y - player.getActionGuide.getActionGuideRect.Center.Y) / 40;
-                            player.activeBlockRef[3] = Math.Abs(activeScreenArray[i].screenRect.X - player.getActionGuide.getActionGuideRect.Center.X) / 40;
+                            player.activeBlockRef[2] = Math.Abs(activeScreenArray[i].screenRect.Y - player.getActionGuide.getActionGuideRect.Center.Y) / Game1.blockY;
+                            player.activeBlockRef[3] = Math.Abs(activeScreenArray[i].screenRect.X - player.getActionGuide.getActionGuideRect.Center.X) / Game1.blockX;
 
                             // activeRect changes only for a tile inside the world and inside the
                             // screen's 10 x 20 grid; otherwise the previous rectangle stays.
-                            if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                            if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                             {
                                 player.activeRect = activeScreenArray[i].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                             }
@@ -1735,13 +1735,13 @@ namespace New_World_Creation
         /// </summary>
         void selectBottomBlockPick(Player player, World world, ParticleList particleList)
         {
-            int i = player.floorRect.Y / 400;
+            int i = player.floorRect.Y / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.floorRect.X - 40) / 800;
+            int j = (player.floorRect.X - Game1.blockX) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
@@ -1749,8 +1749,8 @@ namespace New_World_Creation
 
             // Tile row and column within the screen. For example, with floorRect.Y at 1260 the
             // screen row is 3 and the tile row (1260 - 1200) / 40 = 1.
-            int k = (Math.Abs((400 * i) - player.floorRect.Y)) / 40;
-            int l = Math.Abs((800 * j) - (player.floorRect.X - 40)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - player.floorRect.Y)) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.floorRect.X - Game1.blockX)) / Game1.blockX;
 
             int m = 3;
             int n = 2;
@@ -1762,7 +1762,7 @@ namespace New_World_Creation
                 int r = j;
 
                 // Moving past row 9 continues at row 0 of the screen below.
-                if (tileI > 9)
+                if (tileI > Game1.blocksHigh - 1)
                 {
                     screenI++;
                     tileI = 0;
@@ -1771,7 +1771,7 @@ namespace New_World_Creation
                 for (; p > 0; p--, q++)
                 {
                     // Moving past column 19 continues at column 0 of the next screen to the right.
-                    if (q > 19)
+                    if (q > Game1.blocksWide - 1)
                     {
                         r++;
                         q = 0;
@@ -1791,14 +1791,14 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = tileI;
                                     player.activeBlockRef[3] = q;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
                                     // On a screen with reference 4 the block is still recorded,
                                     // but auto-aim stays off and the search continues to later
                                     // tiles.
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -1816,20 +1816,20 @@ namespace New_World_Creation
         /// </summary>
         void selectBottomBlockAxe(Player player, World world, ParticleList particleList)
         {
-            int i = player.floorRect.Y / 400;
+            int i = player.floorRect.Y / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.floorRect.X - 40) / 800;
+            int j = (player.floorRect.X - Game1.blockX) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - player.floorRect.Y)) / 40;
-            int l = Math.Abs((800 * j) - (player.floorRect.X - 40)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - player.floorRect.Y)) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.floorRect.X - Game1.blockX)) / Game1.blockX;
 
             int m = 3;
             int n = 2;
@@ -1840,7 +1840,7 @@ namespace New_World_Creation
                 int q = l;
                 int r = j;
 
-                if (tileI > 9)
+                if (tileI > Game1.blocksHigh - 1)
                 {
                     screenI++;
                     tileI = 0;
@@ -1848,7 +1848,7 @@ namespace New_World_Creation
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 19)
+                    if (q > Game1.blocksWide - 1)
                     {
                         r++;
                         q = 0;
@@ -1866,11 +1866,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = tileI;
                                     player.activeBlockRef[3] = q;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -1889,20 +1889,20 @@ namespace New_World_Creation
         /// </summary>
         void selectBottomBlockMallet(Player player, World world, ParticleList particleList)
         {
-            int i = player.floorRect.Y / 400;
+            int i = player.floorRect.Y / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.floorRect.X - 40) / 800;
+            int j = (player.floorRect.X - Game1.blockX) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - player.floorRect.Y)) / 40;
-            int l = Math.Abs((800 * j) - (player.floorRect.X - 40)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - player.floorRect.Y)) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.floorRect.X - Game1.blockX)) / Game1.blockX;
 
             int m = 3;
             int n = 2;
@@ -1913,7 +1913,7 @@ namespace New_World_Creation
                 int q = l;
                 int r = j;
 
-                if (tileI > 9)
+                if (tileI > Game1.blocksHigh - 1)
                 {
                     screenI++;
                     tileI = 0;
@@ -1921,7 +1921,7 @@ namespace New_World_Creation
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 19)
+                    if (q > Game1.blocksWide - 1)
                     {
                         r++;
                         q = 0;
@@ -1939,11 +1939,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = tileI;
                                     player.activeBlockRef[3] = q;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -1961,20 +1961,20 @@ namespace New_World_Creation
         /// </summary>
         void selectBottomBlockMechanic(Player player, World world, ParticleList particleList)
         {
-            int i = player.floorRect.Y / 400;
+            int i = player.floorRect.Y / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.floorRect.X - 40) / 800;
+            int j = (player.floorRect.X - Game1.blockX) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - player.floorRect.Y)) / 40;
-            int l = Math.Abs((800 * j) - (player.floorRect.X - 40)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - player.floorRect.Y)) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.floorRect.X - Game1.blockX)) / Game1.blockX;
 
             int m = 3;
             int n = 2;
@@ -1985,7 +1985,7 @@ namespace New_World_Creation
                 int q = l;
                 int r = j;
 
-                if (tileI > 9)
+                if (tileI > Game1.blocksHigh - 1)
                 {
                     screenI++;
                     tileI = 0;
@@ -1993,7 +1993,7 @@ namespace New_World_Creation
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 19)
+                    if (q > Game1.blocksWide - 1)
                     {
                         r++;
                         q = 0;
@@ -2011,11 +2011,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = tileI;
                                     player.activeBlockRef[3] = q;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2034,20 +2034,20 @@ namespace New_World_Creation
         /// </summary>
         void selectTopBlockPick(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y - 40) / 400;
+            int i = (player.boundingRect.Y - Game1.blockY) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.X - 40) / 800;
+            int j = (player.boundingRect.X - Game1.blockX) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y - 40))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.X - 40)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y - Game1.blockY))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.X - Game1.blockX)) / Game1.blockX;
 
             int m = 3;
             int n = 2;
@@ -2062,12 +2062,12 @@ namespace New_World_Creation
                 if (tileI < 0)
                 {
                     screenI--;
-                    tileI += 10;
+                    tileI += Game1.blocksHigh;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 19)
+                    if (q > Game1.blocksWide - 1)
                     {
                         r++;
                         q = 0;
@@ -2085,11 +2085,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = tileI;
                                     player.activeBlockRef[3] = q;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2107,20 +2107,20 @@ namespace New_World_Creation
         /// </summary>
         void selectTopBlockAxe(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y - 40) / 400;
+            int i = (player.boundingRect.Y - Game1.blockY) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.X - 40) / 800;
+            int j = (player.boundingRect.X - Game1.blockX) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y - 40))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.X - 40)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y - Game1.blockY))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.X - Game1.blockX)) / Game1.blockX;
 
             int m = 3;
             int n = 2;
@@ -2134,12 +2134,12 @@ namespace New_World_Creation
                 if (tileI < 0)
                 {
                     screenI--;
-                    tileI += 10;
+                    tileI += Game1.blocksHigh;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 19)
+                    if (q > Game1.blocksWide - 1)
                     {
                         r++;
                         q = 0;
@@ -2157,11 +2157,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = tileI;
                                     player.activeBlockRef[3] = q;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2179,20 +2179,20 @@ namespace New_World_Creation
         /// </summary>
         void selectTopBlockMallet(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y - 40) / 400;
+            int i = (player.boundingRect.Y - Game1.blockY) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.X - 40) / 800;
+            int j = (player.boundingRect.X - Game1.blockX) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y - 40))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.X - 40)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y - Game1.blockY))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.X - Game1.blockX)) / Game1.blockX;
 
             int m = 3;
             int n = 2;
@@ -2206,12 +2206,12 @@ namespace New_World_Creation
                 if (tileI < 0)
                 {
                     screenI--;
-                    tileI += 10;
+                    tileI += Game1.blocksHigh;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 19)
+                    if (q > Game1.blocksWide - 1)
                     {
                         r++;
                         q = 0;
@@ -2229,11 +2229,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = tileI;
                                     player.activeBlockRef[3] = q;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2251,20 +2251,20 @@ namespace New_World_Creation
         /// </summary>
         void selectTopBlockMechanic(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y - 40) / 400;
+            int i = (player.boundingRect.Y - Game1.blockY) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.X - 40) / 800;
+            int j = (player.boundingRect.X - Game1.blockX) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y - 40))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.X - 40)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y - Game1.blockY))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.X - Game1.blockX)) / Game1.blockX;
 
             int m = 3;
             int n = 2;
@@ -2278,12 +2278,12 @@ namespace New_World_Creation
                 if (tileI < 0)
                 {
                     screenI--;
-                    tileI += 10;
+                    tileI += Game1.blocksHigh;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 19)
+                    if (q > Game1.blocksWide - 1)
                     {
                         r++;
                         q = 0;
@@ -2301,11 +2301,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = tileI;
                                     player.activeBlockRef[3] = q;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2324,20 +2324,20 @@ namespace New_World_Creation
         /// </summary>
         void selectLeftBlockPick(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y) / 400;
+            int i = (player.boundingRect.Y) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.X) / 800;
+            int j = (player.boundingRect.X) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.X)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.X)) / Game1.blockX;
 
             int m = 3;
             int n = 3;
@@ -2352,12 +2352,12 @@ namespace New_World_Creation
                 if (tileJ < 0)
                 {
                     screenJ--;
-                    tileJ += 20;
+                    tileJ += Game1.blocksWide;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 9)
+                    if (q > Game1.blocksHigh - 1)
                     {
                         r++;
                         q = 0;
@@ -2375,11 +2375,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = q;
                                     player.activeBlockRef[3] = tileJ;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2397,20 +2397,20 @@ namespace New_World_Creation
         /// </summary>
         void selectRightBlockPick(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y) / 400;
+            int i = (player.boundingRect.Y) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.Right) / 800;
+            int j = (player.boundingRect.Right) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.Right)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.Right)) / Game1.blockX;
 
             int m = 3;
             int n = 3;
@@ -2421,15 +2421,15 @@ namespace New_World_Creation
                 int q = k;
                 int r = i;
 
-                if (tileJ >= 20)
+                if (tileJ >= Game1.blocksWide)
                 {
                     screenJ++;
-                    tileJ -= 20;
+                    tileJ -= Game1.blocksWide;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 9)
+                    if (q > Game1.blocksHigh - 1)
                     {
                         r++;
                         q = 0;
@@ -2447,11 +2447,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = q;
                                     player.activeBlockRef[3] = tileJ;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2470,20 +2470,20 @@ namespace New_World_Creation
         /// </summary>
         void selectLeftBlockAxe(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y) / 400;
+            int i = (player.boundingRect.Y) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.X) / 800;
+            int j = (player.boundingRect.X) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.X)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.X)) / Game1.blockX;
 
             int m = 3;
             int n = 3;
@@ -2496,12 +2496,12 @@ namespace New_World_Creation
                 if (tileJ < 0)
                 {
                     screenJ--;
-                    tileJ += 20;
+                    tileJ += Game1.blocksWide;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 9)
+                    if (q > Game1.blocksHigh - 1)
                     {
                         r++;
                         q = 0;
@@ -2519,11 +2519,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = q;
                                     player.activeBlockRef[3] = tileJ;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2541,20 +2541,20 @@ namespace New_World_Creation
         /// </summary>
         void selectRightBlockAxe(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y) / 400;
+            int i = (player.boundingRect.Y) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.Right) / 800;
+            int j = (player.boundingRect.Right) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.Right)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.Right)) / Game1.blockX;
 
             int m = 3;
             int n = 3;
@@ -2565,15 +2565,15 @@ namespace New_World_Creation
                 int q = k;
                 int r = i;
 
-                if (tileJ >= 20)
+                if (tileJ >= Game1.blocksWide)
                 {
                     screenJ++;
-                    tileJ -= 20;
+                    tileJ -= Game1.blocksWide;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 9)
+                    if (q > Game1.blocksHigh - 1)
                     {
                         r++;
                         q = 0;
@@ -2591,11 +2591,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = q;
                                     player.activeBlockRef[3] = tileJ;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2613,20 +2613,20 @@ namespace New_World_Creation
         /// </summary>
         void selectLeftBlockMallet(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y) / 400;
+            int i = (player.boundingRect.Y) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.X) / 800;
+            int j = (player.boundingRect.X) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.X)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.X)) / Game1.blockX;
 
             int m = 3;
             int n = 3;
@@ -2639,12 +2639,12 @@ namespace New_World_Creation
                 if (tileJ < 0)
                 {
                     screenJ--;
-                    tileJ += 20;
+                    tileJ += Game1.blocksWide;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 9)
+                    if (q > Game1.blocksHigh - 1)
                     {
                         r++;
                         q = 0;
@@ -2662,11 +2662,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = q;
                                     player.activeBlockRef[3] = tileJ;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2684,20 +2684,20 @@ namespace New_World_Creation
         /// </summary>
         void selectRightBlockMallet(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y) / 400;
+            int i = (player.boundingRect.Y) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.Right) / 800;
+            int j = (player.boundingRect.Right) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.Right)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.Right)) / Game1.blockX;
 
             int m = 3;
             int n = 3;
@@ -2707,15 +2707,15 @@ namespace New_World_Creation
                 int q = k;
                 int r = i;
 
-                if (tileJ >= 20)
+                if (tileJ >= Game1.blocksWide)
                 {
                     screenJ++;
-                    tileJ -= 20;
+                    tileJ -= Game1.blocksWide;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 9)
+                    if (q > Game1.blocksHigh - 1)
                     {
                         r++;
                         q = 0;
@@ -2733,11 +2733,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = q;
                                     player.activeBlockRef[3] = tileJ;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2755,20 +2755,20 @@ namespace New_World_Creation
         /// </summary>
         void selectLeftBlockMechanic(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y) / 400;
+            int i = (player.boundingRect.Y) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.X) / 800;
+            int j = (player.boundingRect.X) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.X)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.X)) / Game1.blockX;
 
             int m = 3;
             int n = 3;
@@ -2781,12 +2781,12 @@ namespace New_World_Creation
                 if (tileJ < 0)
                 {
                     screenJ--;
-                    tileJ += 20;
+                    tileJ += Game1.blocksWide;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 9)
+                    if (q > Game1.blocksHigh - 1)
                     {
                         r++;
                         q = 0;
@@ -2804,11 +2804,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = q;
                                     player.activeBlockRef[3] = tileJ;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2826,20 +2826,20 @@ namespace New_World_Creation
         /// </summary>
         void selectRightBlockMechanic(Player player, World world, ParticleList particleList)
         {
-            int i = (player.boundingRect.Y) / 400;
+            int i = (player.boundingRect.Y) / Game1.screenHeight;
             if (i < 0 || i > Game1.screensHigh - 1)
             {
                 return;
             }
 
-            int j = (player.boundingRect.Right) / 800;
+            int j = (player.boundingRect.Right) / Game1.screenWidth;
             if (j < 0 || j > Game1.screensWide - 1)
             {
                 return;
             }
 
-            int k = (Math.Abs((400 * i) - (player.boundingRect.Y))) / 40;
-            int l = Math.Abs((800 * j) - (player.boundingRect.Right)) / 40;
+            int k = (Math.Abs((Game1.screenHeight * i) - (player.boundingRect.Y))) / Game1.blockY;
+            int l = Math.Abs((Game1.screenWidth * j) - (player.boundingRect.Right)) / Game1.blockX;
 
             int m = 3;
             int n = 3;
@@ -2849,15 +2849,15 @@ namespace New_World_Creation
                 int q = k;
                 int r = i;
 
-                if (tileJ >= 20)
+                if (tileJ >= Game1.blocksWide)
                 {
                     screenJ++;
-                    tileJ -= 20;
+                    tileJ -= Game1.blocksWide;
                 }
 
                 for (; p > 0; p--, q++)
                 {
-                    if (q > 9)
+                    if (q > Game1.blocksHigh - 1)
                     {
                         r++;
                         q = 0;
@@ -2875,11 +2875,11 @@ namespace New_World_Creation
                                 {
                                     player.activeBlockRef[2] = q;
                                     player.activeBlockRef[3] = tileJ;
-                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < 10 && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < 20)
+                                    if (player.activeBlockRef[0] >= 0 && player.activeBlockRef[0] < Game1.screensHigh && player.activeBlockRef[1] >= 0 && player.activeBlockRef[1] < Game1.screensWide && player.activeBlockRef[2] >= 0 && player.activeBlockRef[2] < Game1.blocksHigh && player.activeBlockRef[3] >= 0 && player.activeBlockRef[3] < Game1.blocksWide)
                                     {
                                         player.activeRect = activeScreenArray[s].screenBlockRects[player.activeBlockRef[2], player.activeBlockRef[3]];
                                     }
-                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+                                    if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
                                     {
                                         player.getActionGuide.autoAim = true;
                                         return;
@@ -2901,7 +2901,7 @@ namespace New_World_Creation
         {
             // Nothing is hit while the aimed block's screen has screen reference 4; the block
             // selectors withhold auto-aim from such screens under the same test.
-            if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != 4)
+            if (Game1.gameWorld.getScreenRef(player.activeBlockRef[0], player.activeBlockRef[1]) != ID.nonInteractableScreen)
             {
                 int j;
                 int k;
@@ -2916,7 +2916,7 @@ namespace New_World_Creation
                     }
                     // A block with item reference 501 directly above cannot be dug out from
                     // beneath.
-                    if (Game1.gameWorld.getBlockReference(player.activeBlockRef[0], player.activeBlockRef[1], player.activeBlockRef[2] - 1, player.activeBlockRef[3], 1) == 501)
+                    if (Game1.gameWorld.getBlockReference(player.activeBlockRef[0], player.activeBlockRef[1], player.activeBlockRef[2] - 1, player.activeBlockRef[3], 1) == ID.forestTree)
                     {
                         return;
                     }
@@ -2978,7 +2978,7 @@ namespace New_World_Creation
 
                                 // Foreground references above 10 are cleared with changeBlockRef,
                                 // and 10 or below with the water variant.
-                                if (j > 10)
+                                if (j > ID.water10)
                                     Game1.gameWorld.changeBlockRef(player.activeBlockRef[0], player.activeBlockRef[1], player.activeBlockRef[2], player.activeBlockRef[3], 0, 0);
                                 else
                                     Game1.gameWorld.changeBlockRefWater(player.activeBlockRef[0], player.activeBlockRef[1], player.activeBlockRef[2], player.activeBlockRef[3], 0, 0);
@@ -3020,7 +3020,7 @@ namespace New_World_Creation
                                     l = Game1.gameWorld.getBlockReference(player.activeBlockRef[0], player.activeBlockRef[1], player.activeBlockRef[2] - 1, player.activeBlockRef[3], 1);
                                     // Cutting a block with reference 501 that has 501 or 502 above
                                     // it starts a falling tree from that point.
-                                    if (j == 501 && (l == 501 || l == 502))
+                                    if (j == ID.forestTree && (l == ID.forestTree || l == ID.forestTreeCap))
                                     {
                                         addFallingTree(player.activeBlockRef[0], player.activeBlockRef[1], player.activeBlockRef[2], player.activeBlockRef[3], j, player.multiplayerindex);
                                         // At row 9 the row below lies on the next screen, so the
@@ -3063,7 +3063,7 @@ namespace New_World_Creation
                         // columns l-2 to l+2 are checked instead, and the first whose rectangle
                         // covers the aimed 40 px tile takes the hit. This covers large items
                         // anchored away from the tile.
-                        Rectangle aimedTileRect = new Rectangle(player.activeBlockRef[1] * 800 + (player.activeBlockRef[3] * 40), player.activeBlockRef[0] * 400 + (player.activeBlockRef[2] * 40), 40, 40);
+                        Rectangle aimedTileRect = new Rectangle(player.activeBlockRef[1] * Game1.screenWidth + (player.activeBlockRef[3] * Game1.blockX), player.activeBlockRef[0] * Game1.screenHeight + (player.activeBlockRef[2] * Game1.blockY), Game1.blockX, Game1.blockY);
                         for (int g = player.activeBlockRef[2]; g < player.activeBlockRef[2] + 3; g++)
                         {
                             for (int m = player.activeBlockRef[3] - 2; m < player.activeBlockRef[3] + 3; m++)
@@ -3084,22 +3084,22 @@ namespace New_World_Creation
                                         // pool is searched.
                                         if (o < 0 && i > 0)
                                         {
-                                            o += 10;
+                                            o += Game1.blocksHigh;
                                             i--;
                                         }
-                                        if (o >= 10 && i < Game1.screensHigh - 1)
+                                        if (o >= Game1.blocksHigh && i < Game1.screensHigh - 1)
                                         {
-                                            o -= 10;
+                                            o -= Game1.blocksHigh;
                                             i++;
                                         }
                                         if (p < 0 && n > 0)
                                         {
-                                            p += 20;
+                                            p += Game1.blocksWide;
                                             n--;
                                         }
-                                        if (p >= 20 && n < Game1.screensWide - 1)
+                                        if (p >= Game1.blocksWide && n < Game1.screensWide - 1)
                                         {
-                                            p -= 20;
+                                            p -= Game1.blocksWide;
                                             n++;
                                         }
                                         for (int q = 0; q < activeScreenArray.Length; q++)
@@ -3109,7 +3109,7 @@ namespace New_World_Creation
                                                 if (activeScreenArray[q].itemLayerBlocks[o, p].damage(k))
                                                 {
                                                     l = Game1.gameWorld.getBlockReference(i, n, o - 1, p, 1);
-                                                    if (j == 501 && (l == 501 || l == 502))
+                                                    if (j == ID.forestTree && (l == ID.forestTree || l == ID.forestTreeCap))
                                                     {
                                                         addFallingTree(i, n, o, p, j, player.multiplayerindex);
                                                         try
@@ -3270,25 +3270,25 @@ namespace New_World_Creation
         {
             if (k < 0 && i > 0)
             {
-                k += 10;
+                k += Game1.blocksHigh;
                 i--;
             }
-            if (k > 9 && i < Game1.screensHigh - 1)
+            if (k > Game1.blocksHigh - 1 && i < Game1.screensHigh - 1)
             {
-                k -= 10;
+                k -= Game1.blocksHigh;
                 i++;
             }
             if (l < 0 && j > 0)
             {
-                l += 20;
+                l += Game1.blocksWide;
                 j--;
             }
-            if (l > 19 && j < Game1.screensWide - 1)
+            if (l > Game1.blocksWide - 1 && j < Game1.screensWide - 1)
             {
-                l -= 20;
+                l -= Game1.blocksWide;
                 j++;
             }
-            if (l > 19 || k > 9 || l < 0 || k < 0 || i < 0 || i > Game1.screensHigh -1 || j > Game1.screensWide-1 || j < 0)
+            if (l > Game1.blocksWide - 1 || k > Game1.blocksHigh - 1 || l < 0 || k < 0 || i < 0 || i > Game1.screensHigh -1 || j > Game1.screensWide-1 || j < 0)
             {
             }
             else

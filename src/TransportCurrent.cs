@@ -29,7 +29,7 @@ namespace New_World_Creation
             this.wireRef = wireRef;
             // Each pass swaps the wire it crosses from one reference to the other, so a current
             // never walks back over the tile it just powered.
-            altWire = (wireRef == 769) ? 770 : 769;
+            altWire = (wireRef == ID.redWire) ? ID.redWire2 : ID.redWire;
         }
 
         //updates the position coordinates. works out a new position if a current is active
@@ -39,14 +39,14 @@ namespace New_World_Creation
 
             // The current stays alive on a tile of its own wire type or a directional wire
             // (771-774); anything else stops it, though this update still moves or triggers once.
-            if (currentWireRef != wireRef && (currentWireRef < 771 | currentWireRef > 774)) { active = false;
+            if (currentWireRef != wireRef && (currentWireRef < ID.upChannel | currentWireRef > ID.rightChannel)) { active = false;
             }
 
             int bottomStructure = Game1.gameWorld.getBlockReference(i, j, k, l, 1);
 
             // A transporter sits under the wire; the player's own item position is skipped so a
             // current started there can leave instead of firing straight away.
-            if (bottomStructure == 314)
+            if (bottomStructure == ID.transporter)
             {
                 if (i != Game1.players[playerindex].itemI || j != Game1.players[playerindex].itemJ || k != Game1.players[playerindex].itemK || l != Game1.players[playerindex].itemL)
                 {
@@ -91,7 +91,7 @@ namespace New_World_Creation
 
                 int top = Game1.gameWorld.getBlockReference(i, j, k - 1, l, 3);
 
-                if (top == wireRef || (top >= 771 && top <= 774))
+                if (top == wireRef || (top >= ID.upChannel && top <= ID.rightChannel))
                 {
                     kNew = k - 1;
                     numberOfDouble++;
@@ -99,7 +99,7 @@ namespace New_World_Creation
 
                 int bottom = Game1.gameWorld.getBlockReference(i, j, k + 1, l, 3);
 
-                if (bottom == wireRef || (bottom >= 771 && bottom <= 774))
+                if (bottom == wireRef || (bottom >= ID.upChannel && bottom <= ID.rightChannel))
                 {
                     if (numberOfDouble == 0)
                     {
@@ -115,7 +115,7 @@ namespace New_World_Creation
 
                 int left = Game1.gameWorld.getBlockReference(i, j, k, l - 1, 3);
 
-                if (left == wireRef || (left >= 771 && left <= 774))
+                if (left == wireRef || (left >= ID.upChannel && left <= ID.rightChannel))
                 {
                     if (numberOfDouble == 0)
                     {
@@ -131,7 +131,7 @@ namespace New_World_Creation
 
                 int right = Game1.gameWorld.getBlockReference(i, j, k, l + 1, 3);
 
-                if (right == wireRef || (right >= 771 && right <= 774))
+                if (right == wireRef || (right >= ID.upChannel && right <= ID.rightChannel))
                 {
                     if (numberOfDouble == 0)
                     {
@@ -152,25 +152,25 @@ namespace New_World_Creation
                 // by 20. At the world's outer edge k or l is left out of range.
                 if (k < 0 && i > 0)
                 {
-                    k += 10;
+                    k += Game1.blocksHigh;
                     i--;
                 }
 
-                if (k >= 10 && i < Game1.screensHigh - 1)
+                if (k >= Game1.blocksHigh && i < Game1.screensHigh - 1)
                 {
-                    k -= 10;
+                    k -= Game1.blocksHigh;
                     i++;
                 }
 
                 if (l < 0 && j > 0)
                 {
-                    l += 20;
+                    l += Game1.blocksWide;
                     j--;
                 }
 
-                if (l >= 20 && j < Game1.screensWide - 1)
+                if (l >= Game1.blocksWide && j < Game1.screensWide - 1)
                 {
-                    l -= 20;
+                    l -= Game1.blocksWide;
                     j++;
                 }
 
@@ -184,14 +184,14 @@ namespace New_World_Creation
                 {
                     // 771-774 push up, down, left and right; the move only happens if the next
                     // tile is this current's wire type.
-                    case 771:
+                    case ID.upChannel:
                         if (Game1.gameWorld.getBlockReference(i, j, k - 1, l, 3) == wireRef)
                         {
                             k--;
 
                             if (k < 0 && i > 0)
                             {
-                                k += 10;
+                                k += Game1.blocksHigh;
                                 i--;
                             }
                         }
@@ -201,14 +201,14 @@ namespace New_World_Creation
                         }
                         break;
 
-                    case 772:
+                    case ID.downChannel:
                         if (Game1.gameWorld.getBlockReference(i, j, k + 1, l, 3) == wireRef)
                         {
                             k++;
 
-                            if (k >= 10 && i < Game1.screensHigh - 1)
+                            if (k >= Game1.blocksHigh && i < Game1.screensHigh - 1)
                             {
-                                k -= 10;
+                                k -= Game1.blocksHigh;
                                 i++;
                             }
                         }
@@ -218,14 +218,14 @@ namespace New_World_Creation
                         }
                         break;
 
-                    case 773:
+                    case ID.leftChannel:
                         if (Game1.gameWorld.getBlockReference(i, j, k, l - 1, 3) == wireRef)
                         {
                             l--;
 
                             if (l < 0 && j > 0)
                             {
-                                l += 20;
+                                l += Game1.blocksWide;
                                 j--;
                             }
                         }
@@ -235,14 +235,14 @@ namespace New_World_Creation
                         }
                         break;
 
-                    case 774:
+                    case ID.rightChannel:
                         if (Game1.gameWorld.getBlockReference(i, j, k, l + 1, 3) == wireRef)
                         {
                             l++;
 
-                            if (l >= 20 && j < Game1.screensWide - 1)
+                            if (l >= Game1.blocksWide && j < Game1.screensWide - 1)
                             {
-                                l -= 20;
+                                l -= Game1.blocksWide;
                                 j++;
                             }
                         }

@@ -49,9 +49,9 @@ namespace New_World_Creation
 
             passesSinceFall++;
 
-            for (int k = 9; k >= 0; k--)
+            for (int k = Game1.blocksHigh - 1; k >= 0; k--)
             {
-                for (int l = 0; l < 20; l++)
+                for (int l = 0; l < Game1.blocksWide; l++)
                 {
                     int middle = world.getBlockReference(i, j, k, l, 0);
 
