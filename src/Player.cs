@@ -157,9 +157,9 @@ namespace New_World_Creation
         //Body parts
         private GenericArmour baseHead = new GenericArmour();
         private GenericArmour baseTorso = new GenericArmour();
-        private int baseTorsoRef = 6001;
+        private int baseTorsoRef = ID.baseTorso;
         private GenericArmour legArmour = new GenericArmour();
-        private int baseLegRef = 7001;
+        private int baseLegRef = ID.basePelvis;
         private GenericArmour basePelvis = new GenericArmour();
         private GenericArmour baseBoots = new GenericArmour();
 
@@ -378,7 +378,7 @@ namespace New_World_Creation
             //Eyes
             eyesSource = new Rectangle(0, 0, eyesFrameWidth, eyes.Height);
             
-            activeRect = new Rectangle(0, 0, 40, 40);
+            activeRect = new Rectangle(0, 0, Game1.blockX, Game1.blockY);
             
             for (int n = 0; n < activeBlockRef.Length; n++)
             {
@@ -389,10 +389,10 @@ namespace New_World_Creation
             inventory = new Inventory(index);
 
             //Body part initialisation
-            baseHead.reallocateArmour(5001);
+            baseHead.reallocateArmour(ID.baseHeadMan);
             baseTorso.reallocateArmour(baseTorsoRef);
             basePelvis.reallocateArmour(baseLegRef);
-            baseBoots.reallocateArmour(8000);
+            baseBoots.reallocateArmour(ID.baseBoots);
             inventory.initialisePlayerArmour(this);
             updateDefence();
             
@@ -662,7 +662,7 @@ namespace New_World_Creation
         {
             //It needs to get rid of all items in the inventory
             skinColor = new Color (255, 223, 196);
-            headArmour.reallocateArmour(5001);
+            headArmour.reallocateArmour(ID.baseHeadMan);
 
             maxHealth = 50;
             inventory.resetInventory();
@@ -670,37 +670,37 @@ namespace New_World_Creation
             switch (outfit)
             {
                 case 0:
-                    inventory.armourItems[0].reallocateInventoryItem(5004, 1);
-                    inventory.armourItems[1].reallocateInventoryItem(6003, 1);
-                    inventory.armourItems[2].reallocateInventoryItem(7003, 1);
-                    inventory.armourItems[3].reallocateInventoryItem(8001, 1);
+                    inventory.armourItems[0].reallocateInventoryItem(ID.setCosmeticHat1, 1);
+                    inventory.armourItems[1].reallocateInventoryItem(ID.setCosmeticTorso1, 1);
+                    inventory.armourItems[2].reallocateInventoryItem(ID.setCosmeticPelvis1, 1);
+                    inventory.armourItems[3].reallocateInventoryItem(ID.setCosmeticBoots1, 1);
                     movementSound = GameSoundEffects.playerMovement;
                     jumpSound = GameSoundEffects.playerMovement;
                     break;
 
                 case 1:
-                    inventory.armourItems[0].reallocateInventoryItem(5005, 1);
-                    inventory.armourItems[1].reallocateInventoryItem(6004, 1);
-                    inventory.armourItems[2].reallocateInventoryItem(7004, 1);
-                    inventory.armourItems[3].reallocateInventoryItem(8002, 1);
+                    inventory.armourItems[0].reallocateInventoryItem(ID.setCosmeticHat2, 1);
+                    inventory.armourItems[1].reallocateInventoryItem(ID.setCosmeticTorso2, 1);
+                    inventory.armourItems[2].reallocateInventoryItem(ID.setCosmeticPelvis2, 1);
+                    inventory.armourItems[3].reallocateInventoryItem(ID.setCosmeticBoots2, 1);
                     movementSound = GameSoundEffects.knightMove;
                     jumpSound = GameSoundEffects.knightMove;
                     break;
 
                 case 2:
-                    inventory.armourItems[0].reallocateInventoryItem(5006, 1);
-                    inventory.armourItems[1].reallocateInventoryItem(6005, 1);
-                    inventory.armourItems[2].reallocateInventoryItem(7005, 1);
-                    inventory.armourItems[3].reallocateInventoryItem(8003, 1);
+                    inventory.armourItems[0].reallocateInventoryItem(ID.setCosmeticHat3, 1);
+                    inventory.armourItems[1].reallocateInventoryItem(ID.setCosmeticTorso3, 1);
+                    inventory.armourItems[2].reallocateInventoryItem(ID.setCosmeticPelvis3, 1);
+                    inventory.armourItems[3].reallocateInventoryItem(ID.setCosmeticBoots3, 1);
                     movementSound = GameSoundEffects.playerMovement;
                     jumpSound = GameSoundEffects.playerMovement;
                     break;
 
                 case 3:
-                    inventory.armourItems[0].reallocateInventoryItem(5007, 1);
-                    inventory.armourItems[1].reallocateInventoryItem(6006, 1);
-                    inventory.armourItems[2].reallocateInventoryItem(7006, 1);
-                    inventory.armourItems[3].reallocateInventoryItem(8004, 1);
+                    inventory.armourItems[0].reallocateInventoryItem(ID.setCosmeticHat4, 1);
+                    inventory.armourItems[1].reallocateInventoryItem(ID.setCosmeticTorso4, 1);
+                    inventory.armourItems[2].reallocateInventoryItem(ID.setCosmeticPelvis4, 1);
+                    inventory.armourItems[3].reallocateInventoryItem(ID.setCosmeticBoots4, 1);
                     movementSound = GameSoundEffects.robotMove;
                     jumpSound = GameSoundEffects.robotMove;
                     break;
@@ -723,10 +723,10 @@ namespace New_World_Creation
             switch(inventory.getActiveItemLeft().getReference)
             {
                     //Lamps
-                case 277:
-                case 279:
-                case 281:
-                case 283:
+                case ID.set1LightOff:
+                case ID.set2LightOff:
+                case ID.set3LightOff:
+                case ID.set4LightOff:
                     lightRadius = 10;
                     break;
             }
@@ -820,18 +820,18 @@ namespace New_World_Creation
             slopeRight = false;
 
             //Compressed these coordinates by (iScreenCoordinate*400) and /40
-            iScreenCoordinate = (int)(position.Y - boundingRect.Height) / 400;
+            iScreenCoordinate = (int)(position.Y - boundingRect.Height) / Game1.screenHeight;
             if (iScreenCoordinate < 0 || iScreenCoordinate > Game1.screensHigh - 1)
             {
                 return;
             }
-            jScreenCoordinate = (int)(position.X) / 800;
+            jScreenCoordinate = (int)(position.X) / Game1.screenWidth;
             if (jScreenCoordinate < 0 || jScreenCoordinate > Game1.screensWide - 1)
             {
                 return;
             }
-            kBlockCoordinate = (int)(position.Y - boundingRect.Height - 400 * iScreenCoordinate) / 40;
-            lBlockCoordinate = (int)(position.X - 800 * jScreenCoordinate) / 40;
+            kBlockCoordinate = (int)(position.Y - boundingRect.Height - Game1.screenHeight * iScreenCoordinate) / Game1.blockY;
+            lBlockCoordinate = (int)(position.X - Game1.screenWidth * jScreenCoordinate) / Game1.blockX;
 
             // Number of block columns and rows to scan, rounded up with two spare. For example, a
             // 30 pixel wide box gives 30 / 40 + 2.99 = 3.74, so 3 columns are scanned. Shrinking
@@ -863,14 +863,14 @@ namespace New_World_Creation
                 int jCoordinate = jScreenCoordinate;
                 // Rolling past the last row (9) or column (19) carries into the next screen, so
                 // one scan can cover a box that straddles a screen edge.
-                if (kCoordinate > 9)
+                if (kCoordinate > Game1.blocksHigh - 1)
                 {
                     iCoordinate++;
                     kCoordinate = 0;
                 }
                 while (blocksRightRef > 0)
                 {
-                    if (lCoordinate > 19)
+                    if (lCoordinate > Game1.blocksWide - 1)
                     {
                         jCoordinate++;
                         lCoordinate = 0;
@@ -1033,14 +1033,14 @@ namespace New_World_Creation
                 int blocksRightRef = blocksRight;
                 int lCoordinate = lBlockCoordinate - 1;
                 int jCoordinate = jScreenCoordinate;
-                if (kCoordinate > 9)
+                if (kCoordinate > Game1.blocksHigh - 1)
                 {
                     iCoordinate++;
                     kCoordinate = 0;
                 }
                 while (blocksRightRef > 0)
                 {
-                    if (lCoordinate > 19)
+                    if (lCoordinate > Game1.blocksWide - 1)
                     {
                         jCoordinate++;
                         lCoordinate = 0;
@@ -1168,22 +1168,22 @@ namespace New_World_Creation
                             itemL = lCoordinate;
                             if (itemK < 0 && itemI > 0)
                             {
-                                itemK += 10;
+                                itemK += Game1.blocksHigh;
                                 itemI--;
                             }
-                            if (itemK >= 10 && itemI < Game1.screensHigh - 1)
+                            if (itemK >= Game1.blocksHigh && itemI < Game1.screensHigh - 1)
                             {
-                                itemK -= 10;
+                                itemK -= Game1.blocksHigh;
                                 itemI++;
                             }
                             if (itemL < 0 && itemJ > 0)
                             {
-                                itemL += 20;
+                                itemL += Game1.blocksWide;
                                 itemJ--;
                             }
-                            if (itemL >= 20 && itemJ < Game1.screensWide - 1)
+                            if (itemL >= Game1.blocksWide && itemJ < Game1.screensWide - 1)
                             {
-                                itemL -= 20;
+                                itemL -= Game1.blocksWide;
                                 itemJ++;
                             }
                             for (int n = 0; n < Game1.screenRects.activeScreenArray.Length; n++)
@@ -1228,22 +1228,22 @@ namespace New_World_Creation
                             itemL = lCoordinate;
                             if (itemK < 0 && itemI > 0)
                             {
-                                itemK += 10;
+                                itemK += Game1.blocksHigh;
                                 itemI--;
                             }
-                            if (itemK >= 10 && itemI < Game1.screensHigh - 1)
+                            if (itemK >= Game1.blocksHigh && itemI < Game1.screensHigh - 1)
                             {
-                                itemK -= 10;
+                                itemK -= Game1.blocksHigh;
                                 itemI++;
                             }
                             if (itemL < 0 && itemJ > 0)
                             {
-                                itemL += 20;
+                                itemL += Game1.blocksWide;
                                 itemJ--;
                             }
-                            if (itemL >= 20 && itemJ < Game1.screensWide - 1)
+                            if (itemL >= Game1.blocksWide && itemJ < Game1.screensWide - 1)
                             {
-                                itemL -= 20;
+                                itemL -= Game1.blocksWide;
                                 itemJ++;
                             }
                             for (int n = 0; n < Game1.screenRects.activeScreenArray.Length; n++)
@@ -1280,13 +1280,13 @@ namespace New_World_Creation
         {
             if (position.X < 0)
                 position.X = 0;
-            else if (position.X + boundingRect.Width > Game1.screensWide * 800)
-                position.X = (Game1.screensWide * 800) - boundingRect.Width;
+            else if (position.X + boundingRect.Width > Game1.screensWide * Game1.screenWidth)
+                position.X = (Game1.screensWide * Game1.screenWidth) - boundingRect.Width;
             // Leaving the top of the world clamps the player. Falling below the bottom edge kills
             // the player instead.
             if (position.Y - boundingRect.Height < 0)
                 position.Y = boundingRect.Height;
-            else if (position.Y - boundingRect.Height > Game1.screensHigh * 400)
+            else if (position.Y - boundingRect.Height > Game1.screensHigh * Game1.screenHeight)
                 killPlayer();
 
         }
@@ -1485,7 +1485,7 @@ namespace New_World_Creation
         /// </summary>
         private void setSpawnTransport()
         {
-            itemPlacementBlock.reallocate(314, Game1.gameWorld.spawnI, Game1.gameWorld.spawnJ, Game1.gameWorld.spawnK, Game1.gameWorld.spawnL);
+            itemPlacementBlock.reallocate(ID.transporter, Game1.gameWorld.spawnI, Game1.gameWorld.spawnJ, Game1.gameWorld.spawnK, Game1.gameWorld.spawnL);
             for (int n = Game1.gameWorld.spawnK - 3; n < Game1.gameWorld.spawnK; n++)
                 for (int j = Game1.gameWorld.spawnL; j < Game1.gameWorld.spawnL + 2; j++)
                 {
@@ -1507,8 +1507,8 @@ namespace New_World_Creation
         {
             // Positions are the player's feet in world pixels. The extra 40 puts the feet at the
             // bottom of block row k.
-            position.X = (800 * j) + (40 * l); //Spawn at worldcoordinates, left outer wall
-            position.Y = (400 * i) + (40 * k) + 40; //Spawn at worldcoordinates, top outer wall
+            position.X = (Game1.screenWidth * j) + (Game1.blockX * l); //Spawn at worldcoordinates, left outer wall
+            position.Y = (Game1.screenHeight * i) + (Game1.blockY * k) + Game1.blockY; //Spawn at worldcoordinates, top outer wall
         }
         #endregion
         #region Armour and armour rectangle methods
@@ -1549,7 +1549,7 @@ namespace New_World_Creation
         {
             if (Armour.getReference == 0)
             {
-                headArmour.reallocateArmour(5001);
+                headArmour.reallocateArmour(ID.baseHeadMan);
             }
             else
             {
@@ -1620,17 +1620,17 @@ namespace New_World_Creation
         private void addBlockArray(ScreenManager screenRects, Inventory inventory, World world)
         {
             //Special case for WORLD id item, have distinguish between WORLD type items
-            int layer = activeItem < 256 ? 0 : activeItem < 512 ? 1 : activeItem < 768 ? 2 : 3;
+            int layer = activeItem < ID.emptyItemLayer ? 0 : activeItem < ID.emptyBackgroundLayer ? 1 : activeItem < ID.emptyMechanicLayer ? 2 : 3;
             // Item 10 goes through the water-aware setter and wakes the water simulation for that
             // screen. Placing 314 also moves the world spawn point.
-            if (activeItem == 10)
+            if (activeItem == ID.water10)
             {
                 world.changeBlockRefWater(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3], layer, (byte)activeItem);
             }
             else
             {
                 world.changeBlockRef(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3], layer, (byte)activeItem);
-                if(activeItem == 314)
+                if(activeItem == ID.transporter)
                 {
                     world.updateSpawnPoint(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3]);
                 }
@@ -1643,7 +1643,7 @@ namespace New_World_Creation
             }
             else
             {
-                if (activeItem == 10)
+                if (activeItem == ID.water10)
                 {
                     placingBlock = false;
                     Game1.screenRects.activateWaterScreen(activeBlockRef[0], activeBlockRef[1]);
@@ -1794,7 +1794,7 @@ namespace New_World_Creation
                 // are weapons and tools.
                 if (activeItem > 0)
                 {
-                    if (activeItem < 256)
+                    if (activeItem < ID.emptyItemLayer)
                     {
                         if (actionGuide.active == true)
                         {
@@ -1808,7 +1808,7 @@ namespace New_World_Creation
                                     if (boundingRect.Intersects(screenRects.activeScreenArray[n].screenBlockRects[activeBlockRef[2], activeBlockRef[3]]) == false)
                                     {
                                         //If the world block is already a float block or not air, return
-                                        if (world.getScreenRef(activeBlockRef[0], activeBlockRef[1]) == 4 || world.getBlockTypePlayerHit(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3], 0) != 0)
+                                        if (world.getScreenRef(activeBlockRef[0], activeBlockRef[1]) == ID.nonInteractableScreen || world.getBlockTypePlayerHit(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3], 0) != 0)
                                         {
                                             return;
                                         }
@@ -1852,7 +1852,7 @@ namespace New_World_Creation
                             drawHelp = true;
                         }
                     }
-                    else if (activeItem < 512)
+                    else if (activeItem < ID.emptyBackgroundLayer)
                     {
                         //Arrange blocks
                         if (actionGuide.active == true)
@@ -2069,12 +2069,12 @@ namespace New_World_Creation
                             drawHelp = true;
                         }
                     }
-                    else if (activeItem < 768)
+                    else if (activeItem < ID.emptyMechanicLayer)
                     {
                         if (actionGuide.active == true)
                         {
                             //World type array addition
-                            if (world.getScreenRef(activeBlockRef[0], activeBlockRef[1]) != 4 && world.getBlockReference(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3], 2) == 0)
+                            if (world.getScreenRef(activeBlockRef[0], activeBlockRef[1]) != ID.nonInteractableScreen && world.getBlockReference(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3], 2) == 0)
                             {
                                 placingBlock = true;
                                 addBlockArray(screenRects, inventory, world);
@@ -2090,7 +2090,7 @@ namespace New_World_Creation
                         if (actionGuide.active == true)
                         {
                             //World type array addition
-                            if (world.getScreenRef(activeBlockRef[0], activeBlockRef[1]) != 4 && world.getBlockReference(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3], 3) == 0)
+                            if (world.getScreenRef(activeBlockRef[0], activeBlockRef[1]) != ID.nonInteractableScreen && world.getBlockReference(activeBlockRef[0], activeBlockRef[1], activeBlockRef[2], activeBlockRef[3], 3) == 0)
                             {
                                 placingBlock = true;
                                 addBlockArray(screenRects, inventory, world);
@@ -2101,7 +2101,7 @@ namespace New_World_Creation
                             drawHelp = true;
                         }
                     }
-                    else if (activeItem <= 5000)
+                    else if (activeItem <= ID.lastWeapon)
                     {
                         //Item
                         if (leftTriggerActive == true && activeWeaponRight.getWeaponActive == false)
@@ -2990,7 +2990,7 @@ namespace New_World_Creation
 
             // Armour is drawn only when its reference is above the bare-body reference (6001
             // torso, 7001 legs, 8000 boots, and anything but 5001 for the head).
-            if (torsoArmour.reference > 6001)
+            if (torsoArmour.reference > ID.baseTorso)
             {
                 spriteBatch.Draw(torsoArmour.appendageTexture, rearArmVect, torsoArmour.appendageSourceRect, Game1.shadowColor, rearArmRotation, torsoArmour.appendageRotationVect, 1, headFlip, 0);
             }
@@ -3025,7 +3025,7 @@ namespace New_World_Creation
             spriteBatch.Draw(baseBoots.texture, rearBootVect, baseBoots.sourceRect, skinColor, rearLegRotation, baseBoots.appendageRotationVect, 1, flip, 0);
             spriteBatch.Draw(baseBoots.texture, rearBootVect, baseBoots.sourceRect, Game1.shadowColor, rearLegRotation, baseBoots.appendageRotationVect, 1, flip, 0);
 
-            if (bootArmour.reference > 8000)
+            if (bootArmour.reference > ID.baseBoots)
             {
                 spriteBatch.Draw(bootArmour.texture, rearBootVect, bootArmour.sourceRect, Game1.shadowColor, rearLegRotation, bootArmour.appendageRotationVect, 1, flip, 0);
             }
@@ -3034,7 +3034,7 @@ namespace New_World_Creation
 
             spriteBatch.Draw(basePelvis.texture, torsoRect, basePelvis.sourceRect, skinColor, 0, Vector2.Zero, flip, 0);
 
-            if (legArmour.reference > 7001)
+            if (legArmour.reference > ID.basePelvis)
             {
                 spriteBatch.Draw(legArmour.texture, torsoRect, legArmour.sourceRect, Microsoft.Xna.Framework.Color.White, 0, Vector2.Zero, flip, 0);
             }
@@ -3042,7 +3042,7 @@ namespace New_World_Creation
             bootVect.X += baseBoots.texture.Width / 2;
             bootVect.Y += baseBoots.texture.Height / 2;
             spriteBatch.Draw(baseBoots.texture, bootVect, baseBoots.sourceRect, skinColor, legRotation, baseBoots.appendageRotationVect, 1, flip, 0);
-            if (bootArmour.reference > 8000)
+            if (bootArmour.reference > ID.baseBoots)
             {
                 spriteBatch.Draw(bootArmour.texture, bootVect, bootArmour.sourceRect, Microsoft.Xna.Framework.Color.White, legRotation, bootArmour.appendageRotationVect, 1, flip, 0);
             }
@@ -3050,7 +3050,7 @@ namespace New_World_Creation
             bootVect.Y -= baseBoots.texture.Height / 2;
 
             spriteBatch.Draw(baseTorso.texture, torsoRect, baseTorso.sourceRect, skinColor, 0, Vector2.Zero, headFlip, 0);
-            if (torsoArmour.reference > 6001)//Reference used to signify whether armour selected or no
+            if (torsoArmour.reference > ID.baseTorso)//Reference used to signify whether armour selected or no
             {
                 spriteBatch.Draw(torsoArmour.texture, torsoRect, torsoArmour.sourceRect, Microsoft.Xna.Framework.Color.White, 0, Vector2.Zero, headFlip, 0);
             }
@@ -3063,7 +3063,7 @@ namespace New_World_Creation
             spriteBatch.Draw(eyes, headRect, eyesSource, skinColor, headRotation, headOriginVect, headFlip, 0);
             headRect.X -= headRect.Width / 2;
             headRect.Y -= headRect.Height / 2;
-            if (headArmour.reference != 5001)
+            if (headArmour.reference != ID.baseHeadMan)
             {
                 headArmourRect.X += headArmourRect.Width / 2;
                 headArmourRect.Y += headArmourRect.Height / 2;
@@ -3098,7 +3098,7 @@ namespace New_World_Creation
 
             armVect.X += baseTorso.appendageTexture.Width / 2;
             spriteBatch.Draw(baseTorso.appendageTexture, armVect, baseTorso.appendageSourceRect, skinColor, armRotation, baseTorso.appendageRotationVect, 1, headFlip, 0);
-            if (torsoArmour.reference > 6001)
+            if (torsoArmour.reference > ID.baseTorso)
             {
                 spriteBatch.Draw(torsoArmour.appendageTexture, armVect, torsoArmour.appendageSourceRect, Color.White, armRotation, torsoArmour.appendageRotationVect, 1, headFlip, 0);
             }
@@ -3114,7 +3114,7 @@ namespace New_World_Creation
             spriteBatch.Draw(baseTorso.appendageTexture, rearArmVect, baseTorso.appendageSourceRect, skinColor, rearArmRotation, baseTorso.appendageRotationVect, 1, headFlip, 0);
             spriteBatch.Draw(baseTorso.appendageTexture, rearArmVect, baseTorso.appendageSourceRect, Game1.shadowColorA, rearArmRotation, baseTorso.appendageRotationVect, 1, headFlip, 0);
 
-            if (torsoArmour.reference > 6001)
+            if (torsoArmour.reference > ID.baseTorso)
             {
                 spriteBatch.Draw(torsoArmour.appendageTexture, rearArmVect, torsoArmour.appendageSourceRect, Game1.shadowColor, rearArmRotation, torsoArmour.appendageRotationVect, 1, headFlip, 0);
             }
@@ -3126,7 +3126,7 @@ namespace New_World_Creation
             spriteBatch.Draw(baseBoots.texture, rearBootVect, baseBoots.sourceRect, skinColor, rearLegRotation, baseBoots.appendageRotationVect, 1, flip, 0);
             spriteBatch.Draw(baseBoots.texture, rearBootVect, baseBoots.sourceRect, Game1.shadowColor, rearLegRotation, baseBoots.appendageRotationVect, 1, flip, 0);
 
-            if (bootArmour.reference > 8000)
+            if (bootArmour.reference > ID.baseBoots)
             {
                 spriteBatch.Draw(bootArmour.texture, rearBootVect, bootArmour.sourceRect, Game1.shadowColor, rearLegRotation, bootArmour.appendageRotationVect, 1, flip, 0);
             }
@@ -3135,7 +3135,7 @@ namespace New_World_Creation
 
             spriteBatch.Draw(basePelvis.texture, torsoRect, basePelvis.sourceRect, skinColor, 0, Vector2.Zero, flip, 0);
 
-            if (legArmour.reference > 7001)
+            if (legArmour.reference > ID.basePelvis)
             {
                 spriteBatch.Draw(legArmour.texture, torsoRect, legArmour.sourceRect, Microsoft.Xna.Framework.Color.White, 0, Vector2.Zero, flip, 0);
             }
@@ -3143,7 +3143,7 @@ namespace New_World_Creation
             bootVect.X += baseBoots.texture.Width / 2;
             bootVect.Y += baseBoots.texture.Height / 2;
             spriteBatch.Draw(baseBoots.texture, bootVect, baseBoots.sourceRect, skinColor, legRotation, baseBoots.appendageRotationVect, 1, flip, 0);
-            if (bootArmour.reference > 8000)
+            if (bootArmour.reference > ID.baseBoots)
             {
                 spriteBatch.Draw(bootArmour.texture, bootVect, bootArmour.sourceRect, Microsoft.Xna.Framework.Color.White, legRotation, bootArmour.appendageRotationVect, 1, flip, 0);
             }
@@ -3151,7 +3151,7 @@ namespace New_World_Creation
             bootVect.Y -= baseBoots.texture.Height / 2;
 
             spriteBatch.Draw(baseTorso.texture, torsoRect, baseTorso.sourceRect, skinColor, 0, Vector2.Zero, headFlip, 0);
-            if (torsoArmour.reference > 6001)//Reference used to signify whether armour selected or no
+            if (torsoArmour.reference > ID.baseTorso)//Reference used to signify whether armour selected or no
             {
                 spriteBatch.Draw(torsoArmour.texture, torsoRect, torsoArmour.sourceRect, Microsoft.Xna.Framework.Color.White, 0, Vector2.Zero, headFlip, 0);
             }
@@ -3162,7 +3162,7 @@ namespace New_World_Creation
             spriteBatch.Draw(eyes, headRect, eyesSource, skinColor, headRotation, headOriginVect, headFlip, 0);
             headRect.X -= headRect.Width / 2;
             headRect.Y -= headRect.Height / 2;
-            if (headArmour.reference != 5001)
+            if (headArmour.reference != ID.baseHeadMan)
             {
                 headArmourRect.X += headArmourRect.Width / 2;
                 headArmourRect.Y += headArmourRect.Height / 2;
@@ -3173,7 +3173,7 @@ namespace New_World_Creation
 
             armVect.X += baseTorso.appendageTexture.Width / 2;
             spriteBatch.Draw(baseTorso.appendageTexture, armVect, baseTorso.appendageSourceRect, skinColor, armRotation, baseTorso.appendageRotationVect, 1, headFlip, 0);
-            if (torsoArmour.reference > 6001)
+            if (torsoArmour.reference > ID.baseTorso)
             {
                 spriteBatch.Draw(torsoArmour.appendageTexture, armVect, torsoArmour.appendageSourceRect, Color.White, armRotation, torsoArmour.appendageRotationVect, 1, headFlip, 0);
             }
@@ -3239,7 +3239,7 @@ namespace New_World_Creation
             //Function breaks depending on which chair item you sit on, as rectangles overlap
             switch (itemInteractionBlock.reference)
             {
-                case 296:
+                case ID.set1ChairL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 30;
@@ -3254,7 +3254,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 297:
+                case ID.set1ChairR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 30;
@@ -3269,7 +3269,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 298:
+                case ID.set2ChairL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3284,7 +3284,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 299:
+                case ID.set2ChairR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3299,7 +3299,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 300:
+                case ID.set3ChairL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 30;
@@ -3314,7 +3314,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 301:
+                case ID.set3ChairR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 30;
@@ -3329,7 +3329,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 302:
+                case ID.set4ChairL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 30;
@@ -3344,7 +3344,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 303:
+                case ID.set4ChairR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 30;
@@ -3360,7 +3360,7 @@ namespace New_World_Creation
                     break;
 
                 //Couches - facing right = reference + 4
-                case 371:
+                case ID.set1SofaL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3376,7 +3376,7 @@ namespace New_World_Creation
                     break;
 
                 //Couches - facing right = reference + 4
-                case 375:
+                case ID.set1SofaR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3391,7 +3391,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 372:
+                case ID.set2SofaL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3406,7 +3406,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 376:
+                case ID.set2SofaR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3421,7 +3421,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 373:
+                case ID.set3SofaL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3436,7 +3436,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 377:
+                case ID.set3SofaR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3451,7 +3451,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 374:
+                case ID.set4SofaL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3466,7 +3466,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 378:
+                case ID.set4SofaR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 20;
@@ -3481,7 +3481,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 403:
+                case ID.set1ToiletL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 36;
@@ -3496,7 +3496,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 407:
+                case ID.set1ToiletR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 36;
@@ -3511,7 +3511,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 404:
+                case ID.set2ToiletL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 36;
@@ -3526,7 +3526,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 408:
+                case ID.set2ToiletR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 36;
@@ -3541,7 +3541,7 @@ namespace New_World_Creation
                     rearLegRotation = -1.5f;
                     break;
 
-                case 405:
+                case ID.set3ToiletL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 36;
@@ -3556,7 +3556,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 409:
+                case ID.set3ToiletR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 36;
@@ -3572,7 +3572,7 @@ namespace New_World_Creation
                     break;
 
 
-                case 406:
+                case ID.set4ToiletL:
                     flip = SpriteEffects.FlipHorizontally;
                     headFlip = SpriteEffects.FlipHorizontally;
                     position.Y = itemInteractionBlock.getRect.Bottom - 36;
@@ -3587,7 +3587,7 @@ namespace New_World_Creation
                     rearLegRotation = 1.5f;
                     break;
 
-                case 410:
+                case ID.set4ToiletR:
                     flip = SpriteEffects.None;
                     headFlip = SpriteEffects.None;
                     position.Y = itemInteractionBlock.getRect.Bottom - 36;
@@ -3628,7 +3628,7 @@ namespace New_World_Creation
         public void transport()
         {
             //Check if block is 769
-            if (Game1.gameWorld.getBlockReference(itemI, itemJ, itemK, itemL, 3) == 769 || Game1.gameWorld.getBlockReference(itemI, itemJ, itemK, itemL, 3) == 770)
+            if (Game1.gameWorld.getBlockReference(itemI, itemJ, itemK, itemL, 3) == ID.redWire || Game1.gameWorld.getBlockReference(itemI, itemJ, itemK, itemL, 3) == ID.redWire2)
             {
                 state = 5;
                 transportState = 0;
@@ -3663,7 +3663,7 @@ namespace New_World_Creation
                     if (Math.Abs(transportTimer % 5) == 0)
                     {
                         int color = randomColorSelection.Next(0, 2);
-                        Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, 17, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
+                        Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, ID.magicDustParticle, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
                     }
 
                     itemInteractionBlock.updateTransporter(gameTime);
@@ -3687,7 +3687,7 @@ namespace New_World_Creation
                         if (Math.Abs(transportTimer % 5) == 0)
                         {
                             int color = randomColorSelection.Next(0, 2);
-                            Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, 17, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
+                            Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, ID.magicDustParticle, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
                         }
                         if (Math.Abs(transportTimer % 10) == 0)
                         {
@@ -3711,7 +3711,7 @@ namespace New_World_Creation
                         if (Math.Abs(transportTimer % 5) == 0)
                         {
                             int color = randomColorSelection.Next(0, 2);
-                            Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, 17, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
+                            Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, ID.magicDustParticle, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
                         }
                         itemPlacementBlock.updateTransporter(gameTime);
                     }
@@ -3731,7 +3731,7 @@ namespace New_World_Creation
                         if (Math.Abs(transportTimer % 5) == 0)
                         {
                             int color = randomColorSelection.Next(0, 2);
-                            Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, 17, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
+                            Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, ID.magicDustParticle, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
                         }
                         if (Math.Abs(transportTimer % 10) == 0)
                         {
@@ -3774,7 +3774,7 @@ namespace New_World_Creation
                     if (Math.Abs(transportTimer % 5) == 0)
                     {
                         int color = randomColorSelection.Next(0, 2);
-                        Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, 17, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
+                        Game1.particleList.addParticle(color == 0 ? Color.White : Color.Yellow, ID.magicDustParticle, new Vector2(0, -5), 0.5f, new Vector2(randomColorSelection.Next(headRect.X, headRect.Right), boundingRect.Bottom));
                     }
                 }
             }
