@@ -104,7 +104,7 @@ namespace New_World_Creation // Class to hold inventory for player
         private List<int>[] frontBlocks = new List<int>[6],       // blocks that are tilesets which can be attached behind and in front of the player
              itemBlocks = new List<int>[6],        // items
              backgroundBlocks = new List<int>[6];  // blocks that take on the colour of the background, unable to block sun
-        private int[] mechanicBlocks = new int[] { 769, 771, 772, 773, 774 };  // mechanic blocks
+        private int[] mechanicBlocks = new int[] { ID.redWire, ID.upChannel, ID.downChannel, ID.leftChannel, ID.rightChannel };  // mechanic blocks
         private int[] blockSelection = new int[5];
         private int tileSetSelection = 0;
         private string[] tileSetStrings = {"NATURAL TILESET",
@@ -266,10 +266,10 @@ namespace New_World_Creation // Class to hold inventory for player
             mainInventoryItems[4, 0].reallocateInventoryItem(mechanicBlocks[blockSelection[4]], 1);
             Game1.players[playerIndex].getActionGuide.setItemID = mainInventoryItems[activeSlotLeft, 0].getReference;
             /*Get Items*/
-            mainInventoryItems[5, 0].reallocateInventoryItem(1024, 1);
-            mainInventoryItems[6, 0].reallocateInventoryItem(1035, 1);
-            mainInventoryItems[7, 0].reallocateInventoryItem(1045, 1);
-            mainInventoryItems[8, 0].reallocateInventoryItem(1055, 1);
+            mainInventoryItems[5, 0].reallocateInventoryItem(ID.pickAxe, 1);
+            mainInventoryItems[6, 0].reallocateInventoryItem(ID.axe, 1);
+            mainInventoryItems[7, 0].reallocateInventoryItem(ID.hammer, 1);
+            mainInventoryItems[8, 0].reallocateInventoryItem(ID.wireCutters, 1);
             mainInventoryItems[9, 0].reallocateInventoryItem(0, 0);
         }
         /*Sets triggerHUD vectors*/
@@ -299,7 +299,7 @@ namespace New_World_Creation // Class to hold inventory for player
 
             // References from 1024 to 5000 equip as a weapon; anything else clears that hand's
             // weapon with reference 0.
-            if (mainInventoryItems[activeSlotLeft, 0].getReference >= 1024 && mainInventoryItems[activeSlotLeft, 0].getReference <= 5000)
+            if (mainInventoryItems[activeSlotLeft, 0].getReference >= 1024 && mainInventoryItems[activeSlotLeft, 0].getReference <= ID.lastWeapon)
             {
                 Game1.players[playerIndex].getLeftWeapon.reallocateWeapon(mainInventoryItems[activeSlotLeft, 0].getReference);
                 Game1.players[playerIndex].weaponEquipped = true;
@@ -309,7 +309,7 @@ namespace New_World_Creation // Class to hold inventory for player
             {
                 Game1.players[playerIndex].getLeftWeapon.reallocateWeapon(0);
             }
-            if (mainInventoryItems[activeSlotRight, 0].getReference >= 1024 && mainInventoryItems[activeSlotRight, 0].getReference < 5000)
+            if (mainInventoryItems[activeSlotRight, 0].getReference >= 1024 && mainInventoryItems[activeSlotRight, 0].getReference < ID.lastWeapon)
             {
                 Game1.players[playerIndex].getRightWeapon.reallocateWeapon(mainInventoryItems[activeSlotRight, 0].getReference);
                 Game1.players[playerIndex].weaponEquipped = true;
@@ -371,35 +371,35 @@ namespace New_World_Creation // Class to hold inventory for player
         /*a constructor broken up into a function to make it easier to modify the classifications of the items within the inventory*/
         private void constructFrontBlockLists()
         {
-            frontBlocks[0] = new List<int> { 10, 11, 12 }; // natural
-            frontBlocks[1] = new List<int> { 13, 100, 104, 80, 17 };// simple
-            frontBlocks[2] = new List<int> { 14, 101, 105, 81, 18, 108, 111, 212 }; // medieval
-            frontBlocks[3] = new List<int> { 15, 102, 106, 88, 19, 109, 112, 213}; // contemporary
-            frontBlocks[4] = new List<int> { 16, 103, 107, 83, 20, 110, 113, 214 }; // futuristic
-            frontBlocks[5] = new List<int> { 82, 83, 84, 85, 86, 87, 88, 89 }; // object tiles, can be placed in front and derive dimensionality if necesary
+            frontBlocks[0] = new List<int> { ID.water10, ID.earth, ID.grass }; // natural
+            frontBlocks[1] = new List<int> { ID.woodBrick, ID.woodBrickPlatform, ID.set1Shelf, ID.set1WindowFront, ID.set1RoofFront };// simple
+            frontBlocks[2] = new List<int> { ID.stoneBrick, ID.stoneBrickPlatform, ID.set2Shelf, ID.set2WindowFront, ID.set2RoofFront, ID.set2StairsLeft, ID.set2StairsRight, ID.set2Banister }; // medieval
+            frontBlocks[3] = new List<int> { ID.redBrick, ID.redBrickPlatform, ID.set3Shelf, ID.whiteGlassFront, ID.set3RoofFront, ID.set3StairsLeft, ID.set3StairsRight, ID.set3Banister}; // contemporary
+            frontBlocks[4] = new List<int> { ID.futureBrick, ID.futureBrickPlatform, ID.set4Shelf, ID.redWindowFront, ID.set4RoofFront, ID.set4StairsLeft, ID.set4StairsRight, ID.set4Banister }; // futuristic
+            frontBlocks[5] = new List<int> { ID.blueWindowFront, ID.redWindowFront, ID.yellowGlassFront, ID.greenGlassFront, ID.purpleGlassFront, ID.blackGlassFront, ID.whiteGlassFront, ID.turquiseGlassFront }; // object tiles, can be placed in front and derive dimensionality if necesary
         }
         private void constructItemBlockLists()
         {
-            itemBlocks[0] = new List<int> { 504, 505, 506, 507, 508}; // natural
-            itemBlocks[1] = new List<int> { 257, 268, 277, 285, 292, 296, 304, 315, 319, 327, 335, 343, 351, 359, 367, 371, 379, 387, 395, 403 }; // gold
-            itemBlocks[2] = new List<int> { 260, 270, 279, 287, 293, 298, 305, 312, 320, 328, 336, 344, 352, 360, 368, 372, 380, 388, 396, 404 }; // bronze
-            itemBlocks[3] = new List<int> { 263, 272, 281, 289, 294, 300, 306, 411, 321, 329, 337, 345, 353, 361, 369, 373, 381, 389, 397, 405, 427, 429};//locked variations
-            itemBlocks[4] = new List<int> { 266, 274, 283, 291, 295, 302, 307, 314, 322, 330, 338, 346, 354, 362, 370, 374, 382, 390, 398, 406 }; // stone
-            itemBlocks[5] = new List<int> { 449, 450, 451, 452, 453, 454, 455, 456,
-                447, 448,
-                411, 412, 413, 414, 415, 416, 417, 418,
-                431, 432, 433, 434, 435, 436, 437, 438, 439,
-                440, 441, 442, 443, 444, 445, 446,
-                457}; // enemy, character and miscellaneous
+            itemBlocks[0] = new List<int> { ID.wildGrass, ID.whiteFlower, ID.yellowFlower, ID.blueFlower, ID.pinkFlower}; // natural
+            itemBlocks[1] = new List<int> { ID.set1DoorClosed, ID.set1TrapDoorClosed, ID.set1LightOff, ID.set1SwitchOff, ID.set1Table, ID.set1ChairL, ID.set1BedL, ID.ladderSolid, ID.set1CookerL, ID.set1FridgeL, ID.set1SinkL, ID.set1CabinetL, ID.set1DrawsL, ID.set1DresserL, ID.set1CoffeeTable, ID.set1SofaL, ID.set1BookcaseL, ID.set1BathL, ID.set1BathSinkL, ID.set1ToiletL }; // gold
+            itemBlocks[2] = new List<int> { ID.set2DoorClosed, ID.set2TrapDoorClosed, ID.set2LightOff, ID.set2SwitchOff, ID.set2Table, ID.set2ChairL, ID.set2BedL, ID.drawBridgeSolid, ID.set2CookerL, ID.set2FridgeL, ID.set2SinkL, ID.set2CabinetL, ID.set2DrawsL, ID.set2DresserL, ID.set2CoffeeTable, ID.set2SofaL, ID.set2BookcaseL, ID.set2BathL, ID.set2BathSinkL, ID.set2ToiletL }; // bronze
+            itemBlocks[3] = new List<int> { ID.set3DoorClosed, ID.set3TrapDoorClosed, ID.set3LightOff, ID.set3SwitchOff, ID.set3Table, ID.set3ChairL, ID.set3BedL, ID.blueCurtainsOpen, ID.set3CookerL, ID.set3FridgeL, ID.set3SinkL, ID.set3CabinetL, ID.set3DrawsL, ID.set3DresserL, ID.set3CoffeeTable, ID.set3SofaL, ID.set3BookcaseL, ID.set3BathL, ID.set3BathSinkL, ID.set3ToiletL, ID.tvLeft, ID.stereoLeft};//locked variations
+            itemBlocks[4] = new List<int> { ID.set4DoorClosed, ID.set4TrapDoorClosed, ID.set4LightOff, ID.set4SwitchOff, ID.set4Table, ID.set4ChairL, ID.set4BedL, ID.transporter, ID.set4CookerL, ID.set4FridgeL, ID.set4SinkL, ID.set4CabinetL, ID.set4DrawsL, ID.set4DresserL, ID.set4CoffeeTable, ID.set4SofaL, ID.set4BookcaseL, ID.set4BathL, ID.set4BathSinkL, ID.set4ToiletL }; // stone
+            itemBlocks[5] = new List<int> { ID.smallSquarePainting1, ID.smallSquarePainting2, ID.smallSquarePainting3, ID.smallRectPainting1, ID.largeRectPainting1, ID.largeRectPainting2, ID.largeSquarePainting1, ID.largeSquarePainting2,
+                ID.wallClock, ID.photoFrame,
+                ID.blueCurtainsOpen, ID.redCurtainsOpen, ID.yellowCurtainsOpen, ID.greenCurtainsOpen, ID.purpleCurtainsOpen, ID.blackCurtainsOpen, ID.whiteCurtainsOpen, ID.turquioseCurtainsOpen,
+                ID.terracottaPlantPot, ID.blueVase, ID.redVase, ID.yellowVase, ID.figurine1, ID.figurine2, ID.figurine3, ID.figurine4, ID.sculpture1,
+                ID.sculpture2, ID.sculpture3, ID.sculpture4, ID.blueFlag, ID.redFlag, ID.yellowFlag, ID.greenFlag,
+                ID.grandfatherClockLeft}; // enemy, character and miscellaneous
         }
         private void constructBackgroundBlockLists()
         {
-            backgroundBlocks[0] = new List<int> { 513 }; // natural
-            backgroundBlocks[1] = new List<int> { 514, 518, 528 }; // simple
-            backgroundBlocks[2] = new List<int> { 515, 519, 529 }; // medieval
-            backgroundBlocks[3] = new List<int> { 516, 526, 530 }; // contemporary
-            backgroundBlocks[4] = new List<int> { 517, 521, 531 }; // futuristic
-            backgroundBlocks[5] = new List<int> { 520,  521,  522,  523,  524,  525,  526,  527,  532,  533,  534,  535,  536,  537,  538,  539,  540,  541,  542,  543,  544,  545,  546,  547,  548,  549,  550,  551,  552,  553}; // geometrics, can be placed in front and derive dimensionality if necesary
+            backgroundBlocks[0] = new List<int> { ID.earthRear }; // natural
+            backgroundBlocks[1] = new List<int> { ID.woodBrickRear, ID.set1GlassRear, ID.set1RoofRear }; // simple
+            backgroundBlocks[2] = new List<int> { ID.stoneBrickRear, ID.set2GlassRear, ID.set2RoofRear }; // medieval
+            backgroundBlocks[3] = new List<int> { ID.redBrickRear, ID.whiteGlassRear, ID.set3RoofRear }; // contemporary
+            backgroundBlocks[4] = new List<int> { ID.futureBrickRear, ID.redGlassRear, ID.set4RoofRear }; // futuristic
+            backgroundBlocks[5] = new List<int> { ID.blueGlassRear,  ID.redGlassRear,  ID.yellowGlassRear,  ID.greenGlassRear,  ID.purpleGlassRear,  ID.blackGlassRear,  ID.whiteGlassRear,  ID.turquioseGlassRear,  ID.blueWallPaper,  ID.redWallPaper,  ID.yellowWallPaper,  ID.greenWallPaper,  ID.purpleWallPaper,  ID.blackWallPaper,  ID.whiteWallPaper,  ID.turquioseWallPaper,  ID.orangeWallPaper,  ID.brownWallPaper,  ID.heartWallPaper,  ID.flowerWallPaper,  ID.leafWallPaper,  ID.rainbowWallPaper,  ID.starWallPaper,  ID.rocketWallPaper,  ID.stripeyWallPaper,  ID.embossedWallPaper,  ID.flower2WallPaper,  ID.stripe2WallPaper,  ID.whiteSkirtingBoard,  ID.woodSkirtingBoard}; // geometrics, can be placed in front and derive dimensionality if necesary
         }
         private void setUpTileSetStringVect()
         {
@@ -596,7 +596,7 @@ namespace New_World_Creation // Class to hold inventory for player
             optionStrings[1] = "Info";
             optionStrings[2] = "Dispose";
             // Items in the weapon band cannot be discarded; drawing then shows one fewer option.
-            if (selectedItem.getReference >= 1024 && selectedItem.getReference <= 5000)
+            if (selectedItem.getReference >= 1024 && selectedItem.getReference <= ID.lastWeapon)
             {
                 allowDiscard = false;
             }
@@ -605,7 +605,7 @@ namespace New_World_Creation // Class to hold inventory for player
                 allowDiscard = true;
             }
             // References 5001 to 9000 add a fourth "Wear" option.
-            if (selectedItem.getReference >= 5001 && selectedItem.getReference <= 9000)
+            if (selectedItem.getReference >= ID.baseHeadMan && selectedItem.getReference <= ID.lastBoots)
             {
                 optionStrings[3] = "Wear";
                 optionsSpecial = true;

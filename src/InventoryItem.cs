@@ -52,32 +52,32 @@ namespace New_World_Creation
         // clothing stack to 1 so that dropping one on another swaps them instead of merging.
         private static readonly Family[] families =
         {
-            new Family(new[] { 1, 10 }, "Water", "Flowing water. It runs into the empty space around it.", 1, 99),
-            new Family(new[] { 11, 20 }, "Building Blocks", "A solid block of terrain, brick or roofing for building with.", 1, 99),
-            new Family(new[] { 80, 89 }, "Windows", "A see-through block of glass.", 2, 99),
-            new Family(new[] { 100, 107 }, "Platforms", "Stand on it, or hold down to drop through it.", 2, 99),
-            new Family(new[] { 108, 113, 150, 211 }, "Stairs and Slopes", "A slope that can be walked up and down.", 2, 99),
-            new Family(new[] { 212, 214 }, "Banisters", "A rail to finish stairs and landings.", 2, 99),
-            new Family(new[] { 257, 267 }, "Doors", "Press X to open or close it.", 10, 99),
-            new Family(new[] { 268, 275 }, "Trap Doors", "Press X to open or close it.", 10, 99),
-            new Family(new[] { 276, 283 }, "Lights", "Press X to switch the light on or off. Held in the left hand it lights the way.", 10, 99),
-            new Family(new[] { 284, 291 }, "Switches", "Press X to flip it. Placed on a wire it sends a current along it.", 10, 99),
-            new Family(new[] { 292, 295, 367, 370 }, "Tables", "A surface that other items can stand on.", 10, 99),
-            new Family(new[] { 296, 303, 371, 378, 403, 410 }, "Seats", "Press X to sit down and B to turn it around.", 10, 99),
-            new Family(new[] { 304, 311 }, "Beds", "Press X to lie down and B to turn it around.", 10, 99),
-            new Family(new[] { 312, 316 }, "Mechanisms", "Press X to work it. A transporter placed on a wire takes you to another transporter on the same wire.", 20, 99),
-            new Family(new[] { 319, 366, 379, 402 }, "Furniture", "Household furniture. Press B to turn it around.", 10, 99),
-            new Family(new[] { 411, 426 }, "Curtains", "Press X to open or close them.", 5, 99),
-            new Family(new[] { 427, 430 }, "Electronics", "Press X to play it.", 15, 99),
-            new Family(new[] { 431, 458 }, "Decorations", "A decoration for walls and surfaces.", 5, 99),
-            new Family(new[] { 501, 508 }, "Nature", "A natural plant.", 1, 99),
-            new Family(new[] { 513, 560 }, "Background Blocks", "A rear wall. It does not block the light.", 1, 99),
-            new Family(new[] { 769, 774 }, "Wiring", "Wire carries a current; channels send it up, down, left or right.", 2, 99),
+            new Family(new[] { ID.water1, ID.water10 }, "Water", "Flowing water. It runs into the empty space around it.", 1, 99),
+            new Family(new[] { ID.earth, ID.set4RoofFront }, "Building Blocks", "A solid block of terrain, brick or roofing for building with.", 1, 99),
+            new Family(new[] { ID.set1WindowFront, ID.turquiseGlassFront }, "Windows", "A see-through block of glass.", 2, 99),
+            new Family(new[] { ID.woodBrickPlatform, ID.set4Shelf }, "Platforms", "Stand on it, or hold down to drop through it.", 2, 99),
+            new Family(new[] { ID.set2StairsLeft, ID.set4StairsRight, ID.set1LeftSlope, ID.turquiseGlassRightSlope }, "Stairs and Slopes", "A slope that can be walked up and down.", 2, 99),
+            new Family(new[] { ID.set2Banister, ID.set4Banister }, "Banisters", "A rail to finish stairs and landings.", 2, 99),
+            new Family(new[] { ID.set1DoorClosed, ID.set4DoorOpen }, "Doors", "Press X to open or close it.", 10, 99),
+            new Family(new[] { ID.set1TrapDoorClosed, ID.set4TrapDoorOpenUp }, "Trap Doors", "Press X to open or close it.", 10, 99),
+            new Family(new[] { ID.set1LightOn, ID.set4LightOff }, "Lights", "Press X to switch the light on or off. Held in the left hand it lights the way.", 10, 99),
+            new Family(new[] { ID.set1SwitchOn, ID.set4SwitchOff }, "Switches", "Press X to flip it. Placed on a wire it sends a current along it.", 10, 99),
+            new Family(new[] { ID.set1Table, ID.set4Table, ID.set1CoffeeTable, ID.set4CoffeeTable }, "Tables", "A surface that other items can stand on.", 10, 99),
+            new Family(new[] { ID.set1ChairL, ID.set4ChairR, ID.set1SofaL, ID.set4SofaR, ID.set1ToiletL, ID.set4ToiletR }, "Seats", "Press X to sit down and B to turn it around.", 10, 99),
+            new Family(new[] { ID.set1BedL, ID.set4BedR }, "Beds", "Press X to lie down and B to turn it around.", 10, 99),
+            new Family(new[] { ID.drawBridgeSolid, ID.ladderEmpty }, "Mechanisms", "Press X to work it. A transporter placed on a wire takes you to another transporter on the same wire.", 20, 99),
+            new Family(new[] { ID.set1CookerL, ID.set4DresserR, ID.set1BookcaseL, ID.set4BathSinkR }, "Furniture", "Household furniture. Press B to turn it around.", 10, 99),
+            new Family(new[] { ID.blueCurtainsOpen, ID.turquioseCurtainsClosed }, "Curtains", "Press X to open or close them.", 5, 99),
+            new Family(new[] { ID.tvLeft, ID.stereoRight }, "Electronics", "Press X to play it.", 15, 99),
+            new Family(new[] { ID.terracottaPlantPot, ID.grandfatherClockRight }, "Decorations", "A decoration for walls and surfaces.", 5, 99),
+            new Family(new[] { ID.forestTree, ID.pinkFlower }, "Nature", "A natural plant.", 1, 99),
+            new Family(new[] { ID.earthRear, ID.lastSkirtingBoard }, "Background Blocks", "A rear wall. It does not block the light.", 1, 99),
+            new Family(new[] { ID.redWire, ID.rightChannel }, "Wiring", "Wire carries a current; channels send it up, down, left or right.", 2, 99),
             new Family(new[] { ID.pickAxe, ID.pickAxe }, "Tools", "Breaks front blocks.", 50, 1),
             new Family(new[] { ID.axe, ID.axe }, "Tools", "Chops down trees and breaks items.", 50, 1),
             new Family(new[] { ID.hammer, ID.hammer }, "Tools", "Breaks background blocks.", 50, 1),
             new Family(new[] { ID.wireCutters, ID.wireCutters }, "Tools", "Cuts wires and channels.", 50, 1),
-            new Family(new[] { 5001, 9000 }, "Clothing", "Cosmetic clothing. Choose Wear from the options menu to put it on.", 25, 1),
+            new Family(new[] { ID.baseHeadMan, ID.lastBoots }, "Clothing", "Cosmetic clothing. Choose Wear from the options menu to put it on.", 25, 1),
         };
         private static readonly Family otherFamily = new Family(new int[0], "Miscellaneous", "An item.", 1, 99);
 
@@ -191,7 +191,7 @@ namespace New_World_Creation
                 typeName = layerTypeNames[reference / 256];
                 useName = "Place";
             }
-            else if (reference <= 5000)
+            else if (reference <= ID.lastWeapon)
             {
                 texture = toolIcons;
                 sourceRect = new Rectangle(Math.Max(0, Array.IndexOf(toolIDs, reference)) * iconSize, 0, iconSize, iconSize);
@@ -202,8 +202,8 @@ namespace New_World_Creation
             {
                 // One row per body part; the boots row starts at 8000 (baseBoots). Pieces above
                 // the cosmetic sets (x501 armour) share the last column.
-                int row = reference >= ID.baseBoots ? 3 : (reference - 5001) / 1000;
-                int column = reference - (row == 3 ? ID.baseBoots : 5001 + row * 1000);
+                int row = reference >= ID.baseBoots ? 3 : (reference - ID.baseHeadMan) / 1000;
+                int column = reference - (row == 3 ? ID.baseBoots : ID.baseHeadMan + row * 1000);
                 texture = armourIcons;
                 sourceRect = new Rectangle(Math.Min(column, 7) * iconSize, row * iconSize, iconSize, iconSize);
                 typeName = clothingTypeNames[row];
