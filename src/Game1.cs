@@ -859,8 +859,8 @@ namespace New_World_Creation
                 // Store weights for the positive and negative taps.
                 float weight = ComputeGaussian(i + 1);
 
-                // Pair i uses indices 2i+1 and 2i+2. An even sampleCount would leave the last
-                // index unused, and i * 2 + 2 would go past the end of the array.
+                // Pair i uses indices 2i+1 and 2i+2. With an even sampleCount, i * 2 + 2 would go
+                // past the end of the array.
                 sampleWeights[i * 2 + 1] = weight;
                 sampleWeights[i * 2 + 2] = weight;
 

@@ -279,7 +279,7 @@ namespace New_World_Creation
             connectionType = connection;
             interactableItem = interactable;
             source = new Rectangle((reference - first) * width, 0, width, height);
-            // One hit per cell covered, up to three with a tool of strength 1.
+            // One hit for one cell covered, two for two or three cells, three for more, with a tool of strength 1.
             int cells = ((width + Game1.blockWidthHeight - 1) / Game1.blockWidthHeight) * ((height + Game1.blockWidthHeight - 1) / Game1.blockWidthHeight);
             hitPoints = cells <= 1 ? 1 : cells <= 3 ? 2 : 3;
         }

@@ -3770,7 +3770,7 @@ namespace New_World_Creation
                 }
                 else
                 {
-                    // updateTransport counts the timer down; it is not counted here a second time.
+                    // The timer is counted down in updateTransport.
                     if (Math.Abs(transportTimer % 5) == 0)
                     {
                         int color = randomColorSelection.Next(0, 2);

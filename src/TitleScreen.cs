@@ -558,8 +558,7 @@ namespace New_World_Creation
                     }
                     else if (Game1.controllingPlayers.buttonPressed(0, Buttons.B))
                     {
-                        // Leaving the slot list puts the cursor back on slot 0, which the newWorld
-                        // test in getWorldNames depends on.
+                        // Leaving the slot list puts the cursor back on slot 0.
                         worldSlotSelection = 0;
                         if (onlineVersion)
                         {

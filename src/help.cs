@@ -209,8 +209,8 @@ namespace New_World_Creation
         // 1024 - 5000 = WEAPONS
         // 5001 - 6000 = HEAD ARMOUR
         // 6001 - 7000 = CHEST ARMOUR
-        // 7001 - 8000 = LEGS ARMOUR
-        // 8001 - 9000 = FEET ARMOUR
+        // 7001 - 7999 = LEGS ARMOUR
+        // 8000 - 9000 = FEET ARMOUR
 
 
         // FRONT BLOCKS =======================
